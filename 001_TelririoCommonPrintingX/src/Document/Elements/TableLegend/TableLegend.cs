@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.Elements.Table;
+
+namespace Telririo.Common.PrintingX.Document.Elements.TableLegend
+{
+    /// <summary>
+    /// Legend table: one row per data row, every cell sized to its content.
+    /// </summary>
+    public class TableLegend : TableBase
+    {
+        private readonly TableLegendDefinition _tableDefinition;
+
+        public TableLegend(TableLegendDefinition tableDefinition)
+        {
+            _tableDefinition = tableDefinition;
+            SetupAppearance();
+            BuildRows();
+        }
+
+        private void SetupAppearance()
+        {
+            var style = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
+            style.Val = "TABLE_LEGEND_STYLE_NAME";
+        }
+
+        private void BuildRows()
+        {
+            foreach (IList<object> row in _tableDefinition.TableData)
+            {
+                Row tr = CreateRow();
+                foreach (object cellData in row)
+                {
+                    WriteCellData(row, cellData, tr);
+                }
+
+                AdjustCellProperties(tr);
+
+                AppendChild(tr);
+            }
+        }
+
+        private void WriteCellData(IList<object> row, object cellData, Row tr)
+        {
+            // IndexOf returns the first equal entry, so repeated values in a row all get the
+            // options of the first matching column.
+            int cellIndex = row.IndexOf(cellData);
+
+            Cell cell = tr.AddNewCell(cellData, _tableDefinition.GetColumnOptions(cellIndex));
+        }
+    }
+}

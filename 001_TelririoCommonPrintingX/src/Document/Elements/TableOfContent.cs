@@ -1,0 +1,130 @@
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Wordprocessing;
+
+namespace Telririo.Common.PrintingX.Document.Elements
+{
+    /// <summary>
+    /// Builds a table of contents content control followed by a section break with its own page
+    /// setup, and appends both to the end of the given body.
+    /// </summary>
+    internal class TableOfContent
+    {
+        public void AddTo(Body body)
+        {
+            SdtBlock block1 = new SdtBlock();
+
+            SdtProperties sdtProperties1 = new SdtProperties();
+            // Fixed content control id, so every call produces a block with the same id.
+            SdtId sdtId1 = new SdtId() { Val = -2007665654 };
+
+            SdtContentDocPartObject sdtContentDocPartObject1 = new SdtContentDocPartObject();
+            // Marks the control as a table of contents part, so Word treats the block as one
+            // updatable table of contents.
+            DocPartGallery docPartGallery1 = new DocPartGallery() { Val = "Table of Contents" };
+            DocPartUnique docPartUnique1 = new DocPartUnique();
+
+            sdtContentDocPartObject1.AppendChild(docPartGallery1);
+            sdtContentDocPartObject1.AppendChild(docPartUnique1);
+
+            sdtProperties1.AppendChild(sdtId1);
+            sdtProperties1.AppendChild(sdtContentDocPartObject1);
+
+            SdtEndCharProperties sdtEndCharProperties1 = new SdtEndCharProperties();
+
+            RunProperties runProperties1 = new RunProperties();
+            RunFonts runFonts1 = new RunFonts() { AsciiTheme = ThemeFontValues.MinorHighAnsi, HighAnsiTheme = ThemeFontValues.MinorHighAnsi, EastAsiaTheme = ThemeFontValues.MinorHighAnsi, ComplexScriptTheme = ThemeFontValues.MinorBidi };
+            Bold bold1 = new Bold();
+            BoldComplexScript boldComplexScript1 = new BoldComplexScript();
+            // Font size values are in half-points, so 22 means 11 pt.
+            Color color1 = new Color() { Val = "auto" };
+            FontSize fontSize1 = new FontSize() { Val = "22" };
+            FontSizeComplexScript fontSizeComplexScript1 = new FontSizeComplexScript() { Val = "22" };
+            Languages languages1 = new Languages() { EastAsia = "en-US" };
+
+            runProperties1.AppendChild(runFonts1);
+            runProperties1.AppendChild(bold1);
+            runProperties1.AppendChild(boldComplexScript1);
+            runProperties1.AppendChild(color1);
+            runProperties1.AppendChild(fontSize1);
+            runProperties1.AppendChild(fontSizeComplexScript1);
+            runProperties1.AppendChild(languages1);
+
+            sdtEndCharProperties1.AppendChild(runProperties1);
+
+            SdtContentBlock sdtContentBlock1 = new SdtContentBlock();
+
+            Paragraph paragraphT1 = new Paragraph() { RsidParagraphAddition = "009E324A", RsidRunAdditionDefault = "009E324A" };
+
+            ParagraphProperties paragraphPropertiesT1 = new ParagraphProperties();
+            // Only takes effect if the document's styles define a style with this exact id;
+            // otherwise Word falls back to the default paragraph style.
+            ParagraphStyleId paragraphStyleIdT1 = new ParagraphStyleId() { Val = "Inhaltsverzeichnisberschrift" };
+            paragraphPropertiesT1.AppendChild(paragraphStyleIdT1);
+
+            Run runT1 = new Run();
+            Text textT1 = new Text();
+            textT1.Text = "Inhaltsverzeichnis";
+            runT1.AppendChild(textT1);
+
+            paragraphT1.AppendChild(paragraphPropertiesT1);
+            paragraphT1.AppendChild(runT1);
+
+            Paragraph toc = new Paragraph() { RsidParagraphAddition = "009E324A", RsidRunAdditionDefault = "009E324A" };
+
+            // Field switches: outline levels 1 to 3, entries as hyperlinks, page numbers hidden in
+            // web view, and paragraphs' outline levels used as well. The field result is only
+            // computed when the document is updated in Word.
+            SimpleField simpleField1 = new SimpleField() { Instruction = " TOC \\o \"1-3\" \\h \\z \\u " };
+
+            Run run1 = new Run();
+
+            RunProperties runProperties2 = new RunProperties();
+            Bold bold2 = new Bold();
+            BoldComplexScript boldComplexScript2 = new BoldComplexScript();
+            NoProof noProof1 = new NoProof();
+
+            runProperties2.AppendChild(bold2);
+            runProperties2.AppendChild(boldComplexScript2);
+            runProperties2.AppendChild(noProof1);
+            // Placeholder result shown until the field is updated.
+            Text text1 = new Text("No entries found.");
+
+            run1.AppendChild(runProperties2);
+            run1.AppendChild(text1);
+
+            simpleField1.AppendChild(run1);
+
+            toc.AppendChild(simpleField1);
+
+            sdtContentBlock1.AppendChild(paragraphT1);
+            sdtContentBlock1.AppendChild(toc);
+
+            block1.AppendChild(sdtProperties1);
+            block1.AppendChild(sdtEndCharProperties1);
+            block1.AppendChild(sdtContentBlock1);
+
+            Paragraph paragraph12 = new Paragraph() { RsidParagraphAddition = "0045297F", RsidRunAdditionDefault = "009E324A" };
+
+            SectionProperties sectionProperties1 = new SectionProperties() { RsidR = "0045297F" };
+            // Sizes are in twentieths of a point: 11906 by 16838 is A4 portrait.
+            PageSize pageSize1 = new PageSize() { Width = (UInt32Value)11906U, Height = (UInt32Value)16838U };
+            // 1417 twips is about 2.5 cm and 1134 is 2 cm; the bottom margin is narrower than the
+            // others.
+            PageMargin pageMargin1 = new PageMargin() { Top = 1417, Right = (UInt32Value)1417U, Bottom = 1134, Left = (UInt32Value)1417U, Header = (UInt32Value)708U, Footer = (UInt32Value)708U, Gutter = (UInt32Value)0U };
+            Columns columns1 = new Columns() { Space = "708" };
+            DocGrid docGrid1 = new DocGrid() { LinePitch = 360 };
+
+            sectionProperties1.AppendChild(pageSize1);
+            sectionProperties1.AppendChild(pageMargin1);
+            sectionProperties1.AppendChild(columns1);
+            sectionProperties1.AppendChild(docGrid1);
+
+            // Order matters: the section properties must come after the content so they apply to
+            // everything before them.
+            body.AppendChild(block1);
+            body.AppendChild(paragraph12);
+            body.AppendChild(sectionProperties1);
+
+        }
+    }
+}

@@ -1,0 +1,39 @@
+#nullable disable
+
+using System.Diagnostics;
+
+namespace Telririo.Tools.sX.Comparer.CompareModel;
+
+/// <summary>
+/// Whole payload text is the identity; comparison is ordinal and case-sensitive.
+/// </summary>
+public record ParObjectPayload(string Data)
+{
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private readonly string data = Data;
+
+    public string Data { get => data; init => data = value; }
+
+    public virtual bool Equals(ParObjectPayload other)
+    {
+        if (other is null)
+        {
+            return false;
+        }
+
+        if (ReferenceEquals(this, other))
+        {
+            return true;
+        }
+
+        return Data == other.Data;
+    }
+
+    /// <summary>
+    /// Throws NullReferenceException when Data is null, although Equals treats two nulls as equal.
+    /// </summary>
+    public override int GetHashCode()
+    {
+        return Data.GetHashCode();
+    }
+}
