@@ -1,5 +1,6 @@
 using System;
 using Telririo.Common.Logging;
+using Telririo.Tools.Sx.Comparer.Utils.Serialization;
 
 namespace Telririo.Tools.Sx.Comparer.Utils.Logging
 {
@@ -21,6 +22,27 @@ namespace Telririo.Tools.Sx.Comparer.Utils.Logging
 
 			var message = messageBuilder();
 			logService.Debug(message);
+		}
+
+		public static void DebugJson(this ILogService logService, Object obj)
+		{
+			// Serialization failures are logged instead of thrown, since debug output must never break a job.
+			logService.Debug(() =>
+			{
+				try
+				{
+					return obj.ToJson();
+				}
+				catch (Exception exception)
+				{
+					return $"Could not serialize {obj?.GetType().Name}: {exception.Message}";
+				}
+			});
+		}
+
+		public static void LogException(this ILogService logService, Exception exception)
+		{
+			logService.Error(exception.Message, exception);
 		}
 	}
 }

@@ -1,0 +1,3 @@
+namespace Telririo.Tools.sX.Comparer.Comparison.Result.Api.ParFiles
+{
+}
