@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Telririo.Shared.Xml;
 
 namespace Telririo.Shared.Files.Types.SxFiles
 {

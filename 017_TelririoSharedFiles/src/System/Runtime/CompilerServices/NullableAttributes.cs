@@ -11,6 +11,8 @@ namespace System.Runtime.CompilerServices
         AllowMultiple = false, Inherited = false)]
     sealed partial class NullableContextAttribute : Attribute
     {
+        public readonly byte Flag;
+
         /// <summary>
         /// Initializes a new instance of <see cref="NullableContextAttribute"/>.
         /// </summary>
@@ -30,6 +32,8 @@ namespace System.Runtime.CompilerServices
         AllowMultiple = false, Inherited = false)]
     sealed partial class NullableAttribute : Attribute
     {
+        public readonly byte[] NullableFlags;
+
         /// <summary>
         /// Initializes a new instance of <see cref="NullableAttribute"/>.
         /// </summary>
