@@ -55,9 +55,9 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter
         private IFileInfo ConvertFileInfo(InMemoryFileWithMetadata fileWithMetadata)
         {
             var fileHash = _hashCalculator.ComputeFileHash(fileWithMetadata.Data.Data);
-            // Missing metadata gives a null, and unreadable metadata also gives a null from the
-            // serializer, so the file is still hashed and compared.
-            var metaData = fileWithMetadata.Metadata == null ? null : SxMetaFileSerializer.Deserialize(fileWithMetadata.Metadata);
+            // Missing metadata (no meta file, or one without data) gives a null, and unreadable
+            // metadata also gives a null from the serializer, so the file is still hashed and compared.
+            var metaData = fileWithMetadata.Metadata?.IsAvailable != true ? null : SxMetaFileSerializer.Deserialize(fileWithMetadata.Metadata);
             return new SxFileInfo(fileWithMetadata.Data.FileName, fileHash, metaData);
         }
 

@@ -1085,5 +1085,32 @@ namespace Telririo.Tools.sX.Comparer.Localization.Resources {
                 return ResourceManager.GetString("Zuordnungen", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Die Datei konnte nicht geladen werden: {0} {1}.
+        /// </summary>
+        public static string SourceSxaExceptionDetails {
+            get {
+                return ResourceManager.GetString("SourceSxaExceptionDetails", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Der Vorgang wurde abgebrochen..
+        /// </summary>
+        public static string OperationCancelled {
+            get {
+                return ResourceManager.GetString("OperationCancelled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}: {1} {2}.
+        /// </summary>
+        public static string SxaGenericExceptionDetails {
+            get {
+                return ResourceManager.GetString("SxaGenericExceptionDetails", resourceCulture);
+            }
+        }
     }
 }

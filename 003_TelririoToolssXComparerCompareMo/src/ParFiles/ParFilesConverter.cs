@@ -36,7 +36,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.ParFiles
             foreach (var parFile in files)
             {
                 var hash = _hashCalculator.ComputeFileHash(parFile.Data.Data);
-                var metaData = parFile.Metadata == null ? null : SxMetaFileSerializer.Deserialize(parFile.Metadata);
+                var metaData = parFile.Metadata?.IsAvailable != true ? null : SxMetaFileSerializer.Deserialize(parFile.Metadata);
                 // Only the exact file name is compared, ignoring case. A name carrying a path
                 // prefix would not match the list.
                 if (_parsableParFilesNames.Contains(parFile.Data.FileName, StringComparer.OrdinalIgnoreCase))

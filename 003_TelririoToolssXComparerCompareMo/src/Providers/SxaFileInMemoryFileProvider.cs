@@ -35,7 +35,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.Providers
                 _logService.Error(x);
                 // The message text is formatted with the file path, so any read error comes back
                 // as SxaLoadException.
-                throw new SxaLoadException("An exception occurred during sxa file load: " + _targetFileInfo.FullName, string.Format(Resources.CouldNotLoadControllerFileErrorMessage, _targetFileInfo.FullName), x);
+                throw new SxaLoadException("An exception occurred during sxa file load: " + _targetFileInfo.FullName, string.Format(Resources.CouldNotLoadSxaFileErrorMessage, _targetFileInfo.FullName), x);
             }
         }
     }

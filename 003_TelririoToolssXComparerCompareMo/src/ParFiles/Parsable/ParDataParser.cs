@@ -69,10 +69,8 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.ParFiles.Parsable
                 {
                     EnsureInstanceReadInProgress(instanceReadInProgress);
 
-                    // Every occurrence of "Data=" is removed, not only the prefix. Because the
-                    // prefix check ignores case, a lowercase "data=" is not removed and reaches
-                    // the hex parse as non-hex text.
-                    string data = textLine.Replace(PAYLOAD_LINE_PREFIX, string.Empty);
+                    // The prefix is removed in whatever case it was written, as the check above ignores case.
+                    string data = textLine.Substring(PAYLOAD_LINE_PREFIX.Length);
                     // Several payload lines in one block are joined into a single hex string.
                     instanceData.Append(data);
                 }
