@@ -66,14 +66,14 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
       parFileCategories.AddRange(ConvertUniqueFiles(parFilesCompareResult.FilesOnlyInSource));
       parFileCategories.AddRange(ConvertUniqueFiles(parFilesCompareResult.FilesOnlyInTarget));
 
-      // When every category is Same, the children are dropped and a single unchanged PAR node is
+      // When every category is Unchanged, the children are dropped and a single unchanged PAR node is
       // shown instead.
       return HasAnyCategoryWithChanges(parFileCategories)
               ? CreateCategoryWithChildrenNodes(parFileCategories)
               : CreateCategoryWithoutChildrenNodes();
     }
 
-    private static bool HasAnyCategoryWithChanges(List<ICategoryTreeNode> parFileCategories) => parFileCategories.Any(category => category.State != CompareState.Same);
+    private static bool HasAnyCategoryWithChanges(List<ICategoryTreeNode> parFileCategories) => parFileCategories.Any(category => category.State != CompareState.Unchanged);
 
     private static CategoryTreeNode CreateCategoryWithChildrenNodes(List<ICategoryTreeNode> parFileCategories)
       => new CategoryTreeNode(Resources.Report_parFiles, parFileCategories, new List<ILeafTreeNode>());
@@ -121,7 +121,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
     /// <summary>
     /// A file present on one side only always counts as changed.
     /// </summary>
-    private static IEnumerable<Files.ParCategoryTreeNode> ConvertUniqueFiles(IReadOnlyCollection<IFileInfo> uniqueFiles) =>
+    private static IEnumerable<Files.ParCategoryTreeNode> ConvertUniqueFiles(IReadOnlyCollection<IUniqueFileInfo> uniqueFiles) =>
         uniqueFiles.Select(uniqueFileInfo => new Files.ParCategoryTreeNode(uniqueFileInfo.FileName, true));
 
     private IEnumerable<ICategoryTreeNode> ConvertParsableParFiles(IEnumerable<(string fileName, List<IParObjectInstanceCompareResult> compareResults)> parFileObjectsCompareResults)

@@ -54,16 +54,17 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
 
             foreach (var xmlDifference in differences)
             {
-                // Child node list differences are never reported.
-                if (xmlDifference.ComparisonType == ComparisonType.ChildNodeList)
+                // Child node list length differences are never reported; the child lookups below
+                // tell which node was added or removed.
+                if (xmlDifference.ComparisonType == ComparisonType.CHILD_NODELIST_LENGTH)
                 {
                     continue;
                 }
 
-                if (xmlDifference.ComparisonType == ComparisonType.AttrValue)
+                if (xmlDifference.ComparisonType == ComparisonType.CHILD_LOOKUP)
                 {
-                    // An attribute difference with no source path is treated as added, so the
-                    // target side is matched. Otherwise the source side is matched.
+                    // A child lookup with no source path is treated as added, so the target side
+                    // is matched. Otherwise the source side is matched.
                     var isSourceNull = string.IsNullOrEmpty(xmlDifference.Source.XPath);
                     var difference = isSourceNull ? xmlDifference.Target : xmlDifference.Source;
                     var deletedAddedMatches = _matcher.MatchForDeletedNode(difference).ToList();
@@ -241,8 +242,8 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
         }
 
         /// <summary>
-        /// Empty source and empty target gives Equal. Only the target gives Added, only the source
-        /// gives Deleted, and both give Different.
+        /// Empty source and empty target gives Unchanged. Only the target gives Added, only the source
+        /// gives Removed, and both give Changed.
         /// </summary>
         private static CompareState GetCompareState(string sourceDescription, string targetDescription)
         {
@@ -250,13 +251,13 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
             {
                 if (string.IsNullOrEmpty(targetDescription))
                 {
-                    return CompareState.Equal;
+                    return CompareState.Unchanged;
                 }
 
                 return CompareState.Added;
             }
 
-            return string.IsNullOrEmpty(targetDescription) ? CompareState.Deleted : CompareState.Different;
+            return string.IsNullOrEmpty(targetDescription) ? CompareState.Removed : CompareState.Changed;
         }
 
         private static void Add(Dictionary<ICategory, List<CategoryDifference>> result, ICategory category,

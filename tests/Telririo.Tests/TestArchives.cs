@@ -12,9 +12,10 @@ namespace Telririo.Tests
     /// </summary>
     internal static class TestArchives
     {
-        public const string HlcBase = "<Intersection EditorOfIntersection=\"alice\" EditingDateOfIntersection=\"2024-01-02\" PlanningNumber=\"7\" ConfigurationNumber=\"3\" BuildNumber=\"5\">"
+        public const string HlcBase = "<IntersectionVersion EditorOfIntersection=\"alice\" EditingDateOfIntersection=\"2024-01-02T10:00:00\" PlanningNumber=\"7\" ConfigurationNumber=\"3\" BuildNumber=\"5\">"
                                       + "<Name>Main Street</Name><GuiNo>12</GuiNo><ModelVersion>13</ModelVersion><IsAdvanced>true</IsAdvanced>"
-                                      + "<Detector><No>1</No><Name>D1</Name><Length>10</Length></Detector></Intersection>";
+                                      + "<SignalGroupList><No>1</No><Name>K1</Name><Length>10</Length></SignalGroupList>"
+                                      + "<DetectorList><No>1</No><Name>D1</Name></DetectorList></IntersectionVersion>";
 
         public const string HlcSystem = "<System><CenterCommunication><OCIT><ICNo>42</ICNo><CCNo>7</CCNo></OCIT></CenterCommunication><Hostname>fg42</Hostname></System>";
 
