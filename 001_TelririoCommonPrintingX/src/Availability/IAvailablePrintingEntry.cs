@@ -3,6 +3,13 @@ using System.Collections.Generic;
 namespace Telririo.Common.PrintingX.Availability
 {
 	/// <summary>
+	/// An entry of the printable content: a category or an item.
+	/// </summary>
+	public interface IAvailablePrintingEntry
+	{
+	}
+
+	/// <summary>
 	/// Reads the print entries available for a given intersection version id.
 	/// </summary>
 	public interface IAvailablePrintEntriesReader

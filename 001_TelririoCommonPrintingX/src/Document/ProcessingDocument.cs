@@ -19,9 +19,6 @@ using Telririo.Common.PrintingX.Document.Elements.SimpleTable;
 using Telririo.Common.PrintingX.Document.Elements.Table;
 using Telririo.Common.PrintingX.Document.Elements.TableLegend;
 using Telririo.Common.PrintingX.Model;
-using Telririo.Common.PrintingX.Utils;
-
-using static Telririo.Common.PrintingX.Document.Elements.Table.TableStyle;
 
 namespace Telririo.Common.PrintingX.Document
 {
@@ -392,7 +389,6 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
     public Elements.Table.Table InsertIndentedTable(int indentLevel, TableDefinition tableData)
     {
         var paragraph = InsertParagraph();
-        var indentedTable = new Run();
         var table = new Elements.Table.Table(tableData);
 
         indentLevel = Math.Min(indentLevel, MAX_INDENT_LEVEL);
@@ -411,13 +407,14 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
                 Width = DEFAULT_TAB_STOP_WIDTH * indentLevel
             };
 
-            tableProperties.AppendChild(tableIndentation);
+            // The schema wants the indentation right after the table width.
+            tableProperties.InsertAfter(tableIndentation, tableProperties.GetFirstChild<TableWidth>());
         }
 
-        // The table is appended inside a Run of the new paragraph. TargetParagraph is still that
-        // paragraph, so later content follows it.
-        indentedTable.AppendChild(table);
-        paragraph.AppendChild(indentedTable);
+        // The table follows the new paragraph in the body and becomes the target, so later content
+        // follows the table.
+        Body.InsertAfter(table, paragraph);
+        TargetParagraph = table;
         return table;
     }
 
@@ -533,7 +530,7 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
             // Prepended because the schema wants footer references at the start of
             // SectionProperties. Each call to CreatePageNumbers adds another footer part and
             // another reference.
-            sectionProperty.PrependChild(new FooterReference { Id = footerPartId });
+            sectionProperty.PrependChild(new FooterReference { Type = HeaderFooterValues.Default, Id = footerPartId });
         }
     }
 
@@ -668,7 +665,7 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         // The stored resolution is at least 300 PPI, and a higher resolution already on the
         // original is kept.
         var desiredResolutionX = Math.Max(originalImage.HorizontalResolution, MINIMAL_IMAGE_RESOLUTION_IN_PPI);
-        var desiredResolutionY = Math.Max(originalImage.HorizontalResolution, MINIMAL_IMAGE_RESOLUTION_IN_PPI);
+        var desiredResolutionY = Math.Max(originalImage.VerticalResolution, MINIMAL_IMAGE_RESOLUTION_IN_PPI);
 
         // The new bitmap is owned by the caller, and AttachPicture disposes it once it has been
         // written as a PNG.

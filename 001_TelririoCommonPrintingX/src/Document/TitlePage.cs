@@ -94,7 +94,7 @@ namespace Telririo.Common.PrintingX.Document
                 RsidRunAdditionDefault = new HexBinaryValue("003E3798")
             };
             // Dimensions are in twentieths of a point, and 11906 x 16838 is A4 portrait.
-            var pgz = new PageSize
+            var pgz = new DocumentFormat.OpenXml.Wordprocessing.PageSize
             {
                 Width = 11906U, 
                 Height = 16838U

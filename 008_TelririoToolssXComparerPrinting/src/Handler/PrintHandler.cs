@@ -56,8 +56,8 @@ namespace Telririo.Tools.sX.Comparer.Printing.Handler
             var wordprocessingDoc = WordprocessingDocument.Open(targetFilePath, true);
             var printingDocument = new ProcessingDocument(wordprocessingDoc, true);
 
-            printingDocument.SetPageMargins(PageMargin, 720u, PageMargin, 720u);
             printingDocument.SetPageSize(PageSize.A4);
+            printingDocument.SetPageMargins(PageMargin, 720u, PageMargin, 720u);
             printingDocument.CreatePageNumbers(Resources.Print_page, DocumentFormat.OpenXml.Wordprocessing.JustificationValues.Center);
 
             _logger.InfoFormat("Created new blank document at: '{0}'", targetFilePath);

@@ -16,7 +16,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
         {
             // Opens the detail section with one level-two heading; each element is then rendered
             // in the order given, so the caller's ordering defines the document's structure.
-            printingDocument.InsertHeader(HeaderLevel.Two, Resources.Print_Changes_in_detail);
+            printingDocument.InsertHeader(HeaderLevel.Level2, Resources.Print_Changes_in_detail);
 
             foreach (var printableElement in printElements)
             {
@@ -25,7 +25,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                 switch (printableElement)
                 {
                     case HeaderPrintableElement headerPrintableElement:
-                        printingDocument.InsertHeader(HeaderLevel.Three, headerPrintableElement.Text);
+                        printingDocument.InsertHeader(HeaderLevel.Level3, headerPrintableElement.Text);
                         break;
                     case CategoryPrintableElement categoryPrintableElement:
                         // ToString adds the state symbol only when ShouldPrintState is set, unlike
@@ -66,7 +66,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
 
             var definition = new TableDefinition(columnsDefinition)
                 {
-                    AutoAdapt = TableAutoAdapt.InsertMode
+                    AutoAdapt = TableAutoAdapt.Content
                 };
 
             foreach (var tableRow in table.TableRows)

@@ -53,7 +53,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
 
         private static void PrintHeaderWithTable(IPrintingDocument printingDocument, PrintModel printModel)
         {
-            printingDocument.InsertHeader(HeaderLevel.Two, Resources.Print_Configuration_info);
+            printingDocument.InsertHeader(HeaderLevel.Level2, Resources.Print_Configuration_info);
             printingDocument.InsertTable(CreateHeaderTable(printModel));
             printingDocument.InsertText(string.Empty);
         }
@@ -91,11 +91,11 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                 return;
             }
 
-            printingDocument.InsertHeader(HeaderLevel.Three, Resources.Report_MetadataHeader);
+            printingDocument.InsertHeader(HeaderLevel.Level3, Resources.Report_MetadataHeader);
 
             foreach (var category in metadata.Categories)
             {
-                printingDocument.InsertHeader(HeaderLevel.Four, category.Name);
+                printingDocument.InsertHeader(HeaderLevel.Level4, category.Name);
                 PrintCategory(printingDocument, category, 1);
             }
         }
@@ -118,11 +118,11 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                     // In case we have other category inside table
                     var allPrintProperty = (categoryItem.Items.All(nestedItem => nestedItem is PrintProperty));
                     // A child holding only properties becomes a table directly; otherwise the
-                    // parent's name is printed as a label and the child is indented one level
+                    // child's name is printed as a label and its content is indented one level
                     // further.
                     if (!allPrintProperty)
                     {
-                        printingDocument.InsertIndentedText(level, category.Name);
+                        printingDocument.InsertIndentedText(level, categoryItem.Name);
                         newlevel++;
                     }
 
@@ -139,7 +139,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
 
                 var metadataTable = new TableDefinition(columnNames)
                 {
-                    AutoAdapt = TableAutoAdapt.InsertMode
+                    AutoAdapt = TableAutoAdapt.Content
                 };
 
                 foreach (var item in category.Items)
@@ -160,7 +160,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
 
         private static void PrintChangesOverview(IPrintingDocument printingDocument, PrintModel printModel)
         {
-            printingDocument.InsertHeader(HeaderLevel.Two, Resources.Print_Changes_overview);
+            printingDocument.InsertHeader(HeaderLevel.Level2, Resources.Print_Changes_overview);
             printingDocument.InsertText(string.Empty);
 
             // Only headers and categories at nesting level 2 or less appear in the overview;
@@ -172,7 +172,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                 switch (printableElement)
                 {
                     case HeaderPrintableElement headerPrintableElement:
-                        printingDocument.InsertHeader(HeaderLevel.Three, headerPrintableElement.Text);
+                        printingDocument.InsertHeader(HeaderLevel.Level3, headerPrintableElement.Text);
                         break;
                     case CategoryPrintableElement categoryPrintableElement:
                         printingDocument.InsertIndentedText(categoryPrintableElement.NestedLevel, categoryPrintableElement.ToStringWithState());

@@ -34,19 +34,19 @@ namespace Telririo.Tests.Report
             public string Get() => Folder;
         }
 
-        private ApplicationCultureResolver Resolver(string folder, CultureInfo commandLine = null)
+        private static ApplicationCultureResolver Resolver(string folder, CultureInfo commandLine = null, string settingsFolder = null)
         {
             var log = new LogService("test");
             var cultures = new AvailableCultures(new ApplicationCulturesProvider(new AvailableCulturesProvider(new AllCulturesProvider(), new FileSystem(), log),
                 new FolderProvider { Folder = folder }, new LocalizationAssemblyNameProvider(), new DefaultCultureProvider(), log));
-            return new ApplicationCultureResolver(commandLine, new DefaultCultureProvider(), new UserSettingsService(Path.Combine(_folder, "settings.json")), cultures, log);
+            return new ApplicationCultureResolver(commandLine, new DefaultCultureProvider(), new UserSettingsService(Path.Combine(settingsFolder ?? folder, "settings.json")), cultures, log);
         }
 
-        private XmlDifferencesToReportModelConverter XmlConverter(string applicationFolder)
+        internal static XmlDifferencesToReportModelConverter XmlConverter(string applicationFolder)
         {
             var log = new LogService("test");
             var folder = new FolderProvider { Folder = applicationFolder };
-            var paths = new ConfigurationPathProvider(folder, new FileSystem(), Resolver(applicationFolder), log);
+            var paths = new ConfigurationPathProvider(folder, new FileSystem(), Resolver(applicationFolder, settingsFolder: Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())), log);
             var configuration = new ConfigurationProvider(new JsonConfigurationConverter(new LocalizationProvider(paths, new FileSystem())), paths, new FileSystem());
             var remover = new XPathIndexesRemover();
             return new XmlDifferencesToReportModelConverter(new XmlDifferencesRuleMatcher(configuration, remover), new MostSpecificMatchSelector(remover),

@@ -3,6 +3,7 @@
 using System;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.Elements;
+using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 
 #endregion

@@ -1,5 +1,6 @@
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.Elements;
+using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 
 namespace Telririo.Common.PrintingX.Document.CellWriter

@@ -15,7 +15,7 @@ namespace Telririo.Common.PrintingX.Document.CustomProperties
     /// </summary>
     internal class CustomFileProperties : CustomFilePropertiesPart
     {
-        private readonly Properties _properties;
+        private readonly DocumentFormat.OpenXml.CustomProperties.Properties _properties;
 
         public CustomFileProperties(WordprocessingDocument document)
         {
@@ -31,7 +31,7 @@ namespace Telririo.Common.PrintingX.Document.CustomProperties
             if (document.CustomFilePropertiesPart == null)
             {
                 var part = document.AddCustomFilePropertiesPart();
-                part.Properties = new Properties();
+                part.Properties = new DocumentFormat.OpenXml.CustomProperties.Properties();
             }
         }
 

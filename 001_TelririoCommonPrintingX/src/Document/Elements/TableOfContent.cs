@@ -107,7 +107,7 @@ namespace Telririo.Common.PrintingX.Document.Elements
 
             SectionProperties sectionProperties1 = new SectionProperties() { RsidR = "0045297F" };
             // Sizes are in twentieths of a point: 11906 by 16838 is A4 portrait.
-            PageSize pageSize1 = new PageSize() { Width = (UInt32Value)11906U, Height = (UInt32Value)16838U };
+            DocumentFormat.OpenXml.Wordprocessing.PageSize pageSize1 = new DocumentFormat.OpenXml.Wordprocessing.PageSize() { Width = (UInt32Value)11906U, Height = (UInt32Value)16838U };
             // 1417 twips is about 2.5 cm and 1134 is 2 cm; the bottom margin is narrower than the
             // others.
             PageMargin pageMargin1 = new PageMargin() { Top = 1417, Right = (UInt32Value)1417U, Bottom = 1134, Left = (UInt32Value)1417U, Header = (UInt32Value)708U, Footer = (UInt32Value)708U, Gutter = (UInt32Value)0U };

@@ -14,7 +14,7 @@ namespace Telririo.Common.PrintingX.Document.Properties
         {
             // First() throws if no PageSize or PageMargin is found after the paragraph.
             var sectionProperties = GetPageSizeSectionProperties(paragraph);
-            var pageSize = (PageSize)sectionProperties.Elements<PageSize>().First();
+            var pageSize = (DocumentFormat.OpenXml.Wordprocessing.PageSize)sectionProperties.Elements<DocumentFormat.OpenXml.Wordprocessing.PageSize>().First();
             var pageMargin = (PageMargin)sectionProperties.Elements<PageMargin>().First();
             var paragraphWidthInDxa = pageSize.Width.Value - pageMargin.Left.Value - pageMargin.Right.Value;
             return Inches.FromDxa(paragraphWidthInDxa);
@@ -26,7 +26,7 @@ namespace Telririo.Common.PrintingX.Document.Properties
         /// </summary>
         private static SectionProperties GetPageSizeSectionProperties(OpenXmlElement element)
         {
-            var lastSectionPropertiesElement = element.ElementsAfter().SelectMany(e => e.Descendants<PageSize>()).First().Parent;
+            var lastSectionPropertiesElement = element.ElementsAfter().SelectMany(e => e.Descendants<DocumentFormat.OpenXml.Wordprocessing.PageSize>()).First().Parent;
             return (SectionProperties)lastSectionPropertiesElement;
         }
     }

@@ -16,7 +16,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Model.Report
         public CompareState CompareState { get; }
         public bool ShouldPrintState { get; }
 
-        public CategoryPrintableElement(int nestedLevel, int? numberOfChanges, string categoryName, CompareState compareState, bool shouldPrintState)
+        public CategoryPrintableElement(int nestedLevel, int? numberOfChanges, string categoryName, CompareState compareState, bool shouldPrintState = false)
         {
             NestedLevel = nestedLevel;
             NumberOfChanges = numberOfChanges;
@@ -35,8 +35,8 @@ namespace Telririo.Tools.sX.Comparer.Printing.Model.Report
         public string GetNumberOfChangesString() => NumberOfChanges.HasValue ? $" ({NumberOfChanges})" : string.Empty;
 
         /// <summary>
-        /// Any state other than Identical is marked with the warning symbol.
+        /// Any state other than Unchanged is marked with the warning symbol.
         /// </summary>
-        protected string GetSymbolAccordingToWarningState() => CompareState == CompareState.Identical ? CheckmarkSymbol : WarningSymbol;
+        protected string GetSymbolAccordingToWarningState() => CompareState == CompareState.Unchanged ? CheckmarkSymbol : WarningSymbol;
     }
 }

@@ -34,7 +34,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
 
         private void SetupAppearance()
         {
-            var tStyle = CreateNodeHierarchy<TableProperties, TableStyle>(this);
+            var tStyle = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
             tStyle.Val = new StringValue("Telririo-Matrix");
         }
 
@@ -56,7 +56,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
 
         private void CreateColumns()
         {
-            TableGrid tg = CreateIfNotExist<TableGrid>(this);
+            TableGrid tg = DocumentElement.CreateIfNotExist<TableGrid>(this);
            
             // The first grid column is 2000 twips wide and holds the item names. Each item then
             // gets a 600-twip column.
@@ -166,7 +166,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
                 cell.Append(tcp);
                 // Single() expects AddNewCell to produce exactly one paragraph with one run, and
                 // it throws otherwise.
-                var paragraph = cell.ChildElements.OfType<Paragraph>().Single();
+                var paragraph = cell.ChildElements.OfType<DocumentFormat.OpenXml.Wordprocessing.Paragraph>().Single();
                 var run = paragraph.Elements<Run>().Single();
                 // The run properties go at index 0 because they must be the first child of the
                 // run.
@@ -263,7 +263,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
         {
             IEnumerable<Cell> cellElements = tableRow.Elements<Cell>();
             Graphics grfx = Graphics.FromImage(new Bitmap(1, 1));
-            var font = new Font("Calibri", 10f, FontStyle.Bold);
+            var font = new System.Drawing.Font("Calibri", 10f, FontStyle.Bold);
 
             // Concatenating 0 keeps Max from throwing when the row has no cells.
             float maxWidth = cellElements.Select(cell => grfx.MeasureString(cell.InnerText, font).Width).Concat(new float[] { 0 }).Max();

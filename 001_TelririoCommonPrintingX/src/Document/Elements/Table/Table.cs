@@ -161,7 +161,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
                 }
                 else
                 {
-                    var tableCellVerticalAlignment = new TableCellVerticalAlignment {Val = TableVerticalAlignmentValues.Both};
+                    var tableCellVerticalAlignment = new TableCellVerticalAlignment {Val = TableVerticalAlignmentValues.Center};
                     var cellProperties = new TableCellProperties(tableCellVerticalAlignment);
 
                     if (cell.TableCellProperties == null)

@@ -1,0 +1,9 @@
+namespace Telririo.Common.PrintingX.Identification
+{
+    /// <summary>
+    /// Identifies a printing section.
+    /// </summary>
+    public interface IPrintingSectionIdentifier
+    {
+    }
+}
