@@ -13,13 +13,10 @@ using Telririo.Common.Logging;
 using Telririo.Framework.Files;
 using Telririo.Tools.Sx.Comparer.Utils.Logging;
 using Telririo.Tools.sX.Comparer.Comparison.Api;
-using Telririo.Tools.sX.Comparer.Comparison.Api.Report;
-using Telririo.Tools.sX.Comparer.Comparison.Api.Report.Metadata;
 using Telririo.Tools.sX.Comparer.Comparison.Result.Api;
 using Telririo.Tools.sX.Comparer.CompareModel;
 using Telririo.Tools.sX.Comparer.CompareModel.Converter;
 using Telririo.Tools.sX.Comparer.CompareModel.Converter.Exceptions;
-using Telririo.Tools.sX.Comparer.CompareModel.Converter.Model.Names;
 using Telririo.Tools.sX.Comparer.CompareModel.Converter.Model.SxaSource;
 using Telririo.Tools.sX.Comparer.CompareModel.Converter.Providers;
 using Telririo.Tools.sX.Comparer.Extensions;
@@ -29,7 +26,6 @@ using Telririo.Tools.sX.Comparer.Report.Converter;
 using Telririo.Tools.sX.Comparer.Report.Converter.Metadata;
 using Telririo.Tools.sX.Comparer.ReportModel;
 using Telririo.Tools.sX.Comparer.ReportModel.Metadata;
-using Telririo.Tools.sX.Comparer.ReportModel.Traffic;
 using Telririo.Tools.sX.Comparer.UserSettings.Service;
 using Telririo.Tools.sX.Comparer.ViewModel.ActionResult;
 using Telririo.Tools.sX.Comparer.ViewModel.Dialogs;
@@ -143,8 +139,8 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
 
                         _logService.Info("=== <SXA INPUT PARAMETERS> ===");
 
-                        _logService.Debug($"Left source: '{SourceViewModel.Source.NameInRequestString}'");
-                        SxFileContentProvider leftProvider = await GetSxFileContentProviderAsync(SourceViewModel.Source, cancellationToken);
+                        _logService.Debug($"Left source: '{SourceViewModel.GetSxaSource()}'");
+                        SxFileContentProvider leftProvider = await GetSxFileContentProviderAsync(SourceViewModel.GetSxaSource(), cancellationToken);
 
                         _logService.DebugJson("Right source");
                         // The target is resolved when the command runs, so the mode selected at
@@ -159,38 +155,27 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
 
                         #region Fetch SXA data
 
-                        left = converter.GetSxFileData(leftProvider);
-                        right = converter.GetSxFileData(rightProvider);
+                        left = converter.Convert(leftProvider);
+                        right = converter.Convert(rightProvider);
 
-                        leftIntersectionInfo = _intersectionInfoModelConverter.ToIntersectionInfo(left);
-                        rightIntersectionInfo = _intersectionInfoModelConverter.ToIntersectionInfo(right);
+                        leftIntersectionInfo = _intersectionInfoModelConverter.Convert(left.HlcBase);
+                        rightIntersectionInfo = _intersectionInfoModelConverter.Convert(right.HlcBase);
 
                         #endregion
 
                         #region Retieve SXA metadata
 
-                        // The metadata for the report is always taken from the left (source) file,
-                        // never from the target.
-                        linkToTrafficMatrix? trafficDesignationMetadata = left.SxaData.MetaData.LinkToTrafficMatrix;
-                        InCyclePermissionDetection inCyclePermissionDetectionMetadata = left.SxaData.MetaData.InCyclePermissionDetection;
-
-                        metadata = _metadataToReportModelConverter.ToMetadata(trafficDesignationMetadata, inCyclePermissionDetectionMetadata);
+                        // The metadata table sets the source's files and controller beside the target's.
+                        metadata = _metadataToReportModelConverter.Convert((leftIntersectionInfo, left), (rightIntersectionInfo, right));
                         #endregion
 
                         #region Compare fetched SXA files
 
-                        var leftSxa = left.SxaData;
-                        var rightSxa = right.SxaData;
-                        differences = comparer.Compare(leftSxa, rightSxa, cancellationToken);
+                        differences = comparer.Compare(left, right);
 
                         LogDebugCompareResults(differences);
 
                         #endregion
-
-                        // Files without a current traffic designation show an empty string instead
-                        // of null.
-                        SourceViewModel.SourceProviderInformation = left.CurrentTrafficDesignation?.Designation ?? "";
-                        TargetViewModel.SourceProviderInformation = right.CurrentTrafficDesignation?.Designation ?? "";
 
                     }
                     catch (Exception exception)
@@ -198,10 +183,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                         _logService.Error("=== <SXA INPUT PARAMETERS> ===");
                         _logService.LogException(exception);
                         _logService.Error("=== </SXA INPUT PARAMETERS> ===");
-                        
-                        SourceViewModel.SourceProviderInformation = string.Empty;
-                        TargetViewModel.SourceProviderInformation = string.Empty;
-                        
+
                         // Load failures show their own message and the inner message; any other
                         // error shows the generic text, or the cancellation text when the
                         // operation was cancelled.
@@ -241,8 +223,9 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                                 // the later ones null and leads to the clear branch.
                                 if (left != null && right != null && leftIntersectionInfo != null && rightIntersectionInfo != null && differences != null && metadata != null)
                                 {
-                                    ReportViewModel.ReportReceived(left.SxaData, right.SxaData, leftIntersectionInfo, rightIntersectionInfo, differences, metadata);
-                                    PrintViewModel.PrintReceived(left.Name, right.Name, leftIntersectionInfo, rightIntersectionInfo, differences, left.SxaData);
+                                    ReportViewModel.SetFilesReportData(differences, leftIntersectionInfo, rightIntersectionInfo);
+                                    ReportViewModel.Metadata = metadata;
+                                    PrintViewModel.SetPrintViewModelData(leftIntersectionInfo, rightIntersectionInfo, ReportViewModel.FilesDifferences, ReportViewModel.HlcBaseCategories, metadata);
                                 }
                                 else
                                 {

@@ -296,7 +296,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
             {
                 if (item is ICategoryTreeNode categoryTreeNode)
                 {
-                    if (categoryTreeNode.State != ComparisonState.Unchanged)
+                    if (categoryTreeNode.State != CompareState.Unchanged)
                         ChangeExpandedStateForCategory(categoryTreeNode, state: true, onlyChanged: true);
                 }
 
@@ -305,7 +305,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
 
             foreach (var category in HlcBaseCategories)
             {
-                if (category.State != ComparisonState.Unchanged)
+                if (category.State != CompareState.Unchanged)
                     ChangeExpandedStateForCategory(category, state: true, onlyChanged: true);
 
                 cts.ThrowIfCancellationRequested();
@@ -322,7 +322,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
 
             foreach (ICategoryTreeNode subCategory in category.NestedCategories)
             {
-                if (!onlyChanged || subCategory.State != ComparisonState.Unchanged)
+                if (!onlyChanged || subCategory.State != CompareState.Unchanged)
                     ChangeExpandedStateForCategory(subCategory, state, onlyChanged);
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
@@ -25,5 +26,10 @@ namespace Telririo.Tools.sX.Comparer.ViewModel.Dialogs
         Task SetActionInProgressAsync(IRelayCommand command, string title, string stepMessage = null, CancellationToken? ct = null);
 
         void SetActionCompleted();
+
+        /// <summary>
+        /// Runs the action on the context the dialog was created on (the UI), and completes when the action does.
+        /// </summary>
+        Task ExecuteTaskOnUiContextAsync(Func<Task> action);
     }
 }

@@ -126,4 +126,29 @@ public class LoadingDialogViewModel : ViewModelBase, ILoadingDialogViewModel
     {
         IsVisible = false;
     }
+
+    private readonly SynchronizationContext _uiContext = SynchronizationContext.Current;
+
+    public Task ExecuteTaskOnUiContextAsync(Func<Task> action)
+    {
+        if (_uiContext == null || _uiContext == SynchronizationContext.Current)
+        {
+            return action();
+        }
+
+        var completion = new TaskCompletionSource<bool>();
+        _uiContext.Post(async _ =>
+        {
+            try
+            {
+                await action();
+                completion.SetResult(true);
+            }
+            catch (Exception exception)
+            {
+                completion.SetException(exception);
+            }
+        }, null);
+        return completion.Task;
+    }
 }

@@ -11,6 +11,8 @@ namespace System.Runtime.CompilerServices
         Inherited = false)]
     internal sealed partial class NullableAttribute : Attribute
     {
+        public readonly byte[] NullableFlags;
+
         /// <summary>
         /// The single-byte overload stores its flag as a one-element array, so both overloads
         /// expose the same shape.
