@@ -96,6 +96,7 @@ namespace Telririo.Tools.Sop6Migration
                 {
                     CompositeFeedback.AddError(
                         $"{Resources.SopConverterViewModel_CheckPrecondition_PleaseSelectAValidFile}");
+                    _inputFilePathesForRun.RemoveAt(i--);
                 }
                 else
                 {
@@ -183,11 +184,11 @@ namespace Telririo.Tools.Sop6Migration
                     {
                         if (Path.GetExtension(file) == ".soa")
                         {
-                            settings.Output = settings.Output.Replace(ext, "_migrated.soa");
+                            settings.Output = Path.Combine(Path.GetDirectoryName(settings.Output), Path.GetFileNameWithoutExtension(settings.Output) + "_migrated.soa");
                         }
                         else
                         {
-                            settings.Output = settings.Output.Replace(ext, "_migrated.sop6");
+                            settings.Output = Path.Combine(Path.GetDirectoryName(settings.Output), Path.GetFileNameWithoutExtension(settings.Output) + "_migrated.sop6");
                         }
                     }
                     var migration = new Migration();
@@ -244,18 +245,18 @@ namespace Telririo.Tools.Sop6Migration
                             settings.Output = settings.Input;
                         }
 
-                        // Replace changes every occurrence of the extension text in the path. For
-                        // example, "C:\x\plan.sop" becomes "C:\x\plan_migrated.sop6". Both .sop
-                        // and .sop6 inputs end up as _migrated.sop6.
+                        // Only the file name's extension is replaced. For example, "C:\x\plan.sop"
+                        // becomes "C:\x\plan_migrated.sop6"; a name without extension gets the suffix
+                        // added. Both .sop and .sop6 inputs end up as _migrated.sop6.
                         if (!OverrideFiles)
                         {
                             if (Path.GetExtension(file) == ".soa")
                             {
-                                settings.Output = settings.Output.Replace(ext, "_migrated.soa");
+                                settings.Output = Path.Combine(Path.GetDirectoryName(settings.Output), Path.GetFileNameWithoutExtension(settings.Output) + "_migrated.soa");
                             }
                             else
                             {
-                                settings.Output = settings.Output.Replace(ext, "_migrated.sop6");
+                                settings.Output = Path.Combine(Path.GetDirectoryName(settings.Output), Path.GetFileNameWithoutExtension(settings.Output) + "_migrated.sop6");
                             }
                         }
 
