@@ -86,18 +86,31 @@ namespace Telririo.Shared.UI
             ResumeLayout(false);
         }
 
+        /// <summary>
+        /// Labels the options with their layout items' texts.
+        /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            foreach (var item in layoutControlGroupOptions.Items.OfType<LayoutControlItem>().Where(item => item.TextVisible && item.Control?.Parent != null))
+            {
+                item.Control.Parent.Controls.Add(new Label { Text = item.Text, AutoSize = true, Location = new Point(12, item.Control.Top + 3) });
+            }
+
             ArrangeControls();
         }
 
         private void ArrangeControls()
         {
-            var width = Math.Max(200, layoutControl1.ClientSize.Width - 48);
+            var width = Math.Max(200, ClientSize.Width - 60);
             InputFileTextEdit1.Width = InputFolderTextEdit.Width = width;
             groupBoxOptions.Width = width + 12;
             groupBoxOptions.Height = 90;
+            foreach (Control option in layoutControl4.Controls)
+            {
+                option.Width = Math.Max(50, layoutControl4.ClientSize.Width - option.Left - 12);
+            }
+
             buttonClose.Location = new Point(panelControl2.ClientSize.Width - buttonClose.Width - 8, 5);
             ButtonDoWork.Location = new Point(buttonClose.Left - ButtonDoWork.Width - 8, 5);
         }
@@ -172,7 +185,7 @@ namespace Telririo.Shared.UI
     /// </summary>
     public class ProtocolUserControl : UserControl
     {
-        private readonly ListBox _lines = new ListBox { Dock = DockStyle.Fill, DrawMode = DrawMode.OwnerDrawFixed, HorizontalScrollbar = true };
+        private readonly ListBox _lines = new ListBox { Dock = DockStyle.Fill, DrawMode = DrawMode.OwnerDrawFixed, ItemHeight = 16, HorizontalScrollbar = true };
         private CompositeFeedback _feedback;
 
         public ProtocolUserControl()

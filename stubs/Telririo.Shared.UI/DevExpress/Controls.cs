@@ -341,6 +341,19 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public object EditValue => (SelectedItem as ImageComboBoxItem)?.Value;
 
+        /// <summary>
+        /// An object that is not one of the items leaves the selection as it is.
+        /// </summary>
+        public new object SelectedItem
+        {
+            get => base.SelectedItem;
+            set
+            {
+                if (Items.Contains(value))
+                    base.SelectedItem = value;
+            }
+        }
+
         public class RepositoryItemImageComboBox : RepositoryItem
         {
             private readonly ComboBox _owner;
