@@ -93,8 +93,9 @@ namespace Telririo.Office.Logic.Converter.Sop6
 
         public static Sop6File Read(FileInfo file)
         {
-            new SopMetaFile(new InMemoryFile(file)).Read();
-            var zip = ZipFile.Read(file.FullName);
+            var inMemoryFile = new InMemoryFile(file);
+            new SopMetaFile(inMemoryFile).Read();
+            var zip = ZipFile.Read(new MemoryStream(inMemoryFile.Data));
             var configEntry = zip.Entries.FirstOrDefault(entry => entry.FileName.EndsWith(SOP_CONFIG));
             if (configEntry == null)
             {
