@@ -18,7 +18,7 @@ namespace Telririo.Shared.Common.Signature
       {
         Signature signature = new Signature();
 
-        FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
+        FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
 
         signature.ApplicationName = fileVersionInfo.ProductName;
         if (String.IsNullOrEmpty(signature.ApplicationName))

@@ -76,18 +76,20 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
 
     /// <summary>
     /// Draws a small 100 x 15 pixel bitmap with a warning text. It goes through the public
-    /// AttachPicture, which does no resampling. The bitmap is not disposed here.
+    /// AttachPicture, which does no resampling. The bitmap is disposed once it is written.
     /// </summary>
     private AttachedPicture CreateInvalidImage()
     {
-        var bitmap = new Bitmap(100, 15);
-        using (var graphics = Graphics.FromImage(bitmap))
+        using (var bitmap = new Bitmap(100, 15))
         {
-            graphics.Clear(System.Drawing.Color.Bisque);
-            graphics.DrawString("Image missing", SystemFonts.DefaultFont, Brushes.Red, 10, 2);
-        }
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(System.Drawing.Color.Bisque);
+                graphics.DrawString("Image missing", SystemFonts.DefaultFont, Brushes.Red, 10, 2);
+            }
 
-        return AttachPicture(bitmap);
+            return AttachPicture(bitmap);
+        }
     }
 
     #region Methods used for finalizing the creation of the document
@@ -164,9 +166,10 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         rtfDocument.Position = 0;
         var altChunk = CreateChunk(rtfDocument);
 
-        // TargetParagraph is not moved forward, so several RTF chunks added one after another end
-        // up in reverse order, each placed directly after the same target.
+        // The chunk becomes the new TargetParagraph, so several RTF chunks keep the order of the
+        // calls.
         Body.InsertAfter(altChunk, TargetParagraph);
+        TargetParagraph = altChunk;
     }
 
     private AltChunk CreateChunk(Stream rtfDocument)
@@ -464,11 +467,15 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
             Gutter = 0u    // Specify as per the template setup
         };
 
-        // The same PageMargin instance is appended to every section. Existing PageMargin children
-        // are not removed, so calling this again adds another margin element.
+        // The same PageMargin instance is given to every section. An existing PageMargin is
+        // replaced in its place, so each section keeps one margin element.
         foreach (var sectionProperty in sectionsProperties)
         {
-            sectionProperty.AppendChild(margin);
+            var existingMargin = sectionProperty.GetFirstChild<PageMargin>();
+            if (existingMargin != null)
+                sectionProperty.ReplaceChild(margin, existingMargin);
+            else
+                sectionProperty.AppendChild(margin);
         }
     }
 
@@ -478,13 +485,17 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         var sectionsProperties = GetBodySectionProperties();
         foreach (var sectionProperty in sectionsProperties)
         {
-            // Appended, not replaced. Calling this a second time leaves several PageSize elements
-            // in each section.
-            sectionProperty.AppendChild(new DocumentFormat.OpenXml.Wordprocessing.PageSize
+            // An existing PageSize is replaced in its place, so each section keeps one page size.
+            var newPageSize = new DocumentFormat.OpenXml.Wordprocessing.PageSize
             {
                 Height = pageSize.Height,
                 Width = pageSize.Width
-            });
+            };
+            var existingPageSize = sectionProperty.GetFirstChild<DocumentFormat.OpenXml.Wordprocessing.PageSize>();
+            if (existingPageSize != null)
+                sectionProperty.ReplaceChild(newPageSize, existingPageSize);
+            else
+                sectionProperty.AppendChild(newPageSize);
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
@@ -16,6 +17,7 @@ using Telririo.Tools.sX.Comparer.Printing.Printers;
 using Telririo.Tools.sX.Comparer.Report.Converter;
 using Telririo.Tools.sX.Comparer.Report.Converter.Metadata;
 using Telririo.Tools.sX.Comparer.ReportModel;
+using Telririo.Tools.sX.Comparer.ReportModel.Metadata;
 using Xunit;
 
 namespace Telririo.Tests.Printing
@@ -42,9 +44,13 @@ namespace Telririo.Tests.Printing
             var hlcBase = ReportTests.XmlConverter(AppDomain.CurrentDomain.BaseDirectory).Convert(result.HlcBaseCompareResult).ToList();
             var sourceInfo = new IntersectionInfoModelConverter().Convert(source.HlcBase);
             var targetInfo = new IntersectionInfoModelConverter().Convert(target.HlcBase);
+            // One more category holds a category that itself holds only categories.
+            var metadata = new MetadataToReportModelConverter().Convert((sourceInfo, source), (targetInfo, target));
+            var file = new Category("a.sxa", 3, new List<INode> { new Property("Editor", 3) { Source = "alice", Target = "bob" } });
+            metadata.Categories = metadata.Categories.Append(new Category("Archives", 1, new List<INode> { new Category("Archive contents", 2, new List<INode> { file }) })).ToList();
             var model = new PrintModel(sourceInfo, targetInfo, new PrintReportModelConverter().Convert(files, hlcBase))
             {
-                Metadata = new ReportMetadataToPrintMetadataConverter().Convert(new MetadataToReportModelConverter().Convert((sourceInfo, source), (targetInfo, target)))
+                Metadata = new ReportMetadataToPrintMetadataConverter().Convert(metadata)
             };
             var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
 
@@ -55,6 +61,7 @@ namespace Telririo.Tests.Printing
             Assert.Contains(Tools.sX.Comparer.Localization.Resources.Resources.Print_Report_of_sX_compare_result, text);
             Assert.Contains("Main Street", text);
             Assert.Contains(Tools.sX.Comparer.Localization.Resources.Resources.Report_MetadataHeader, text);
+            Assert.Contains("Archive contents", text);
             Assert.Contains(Tools.sX.Comparer.Localization.Resources.Resources.Print_Changes_overview, text);
             Assert.Contains(Tools.sX.Comparer.Localization.Resources.Resources.Print_Date_signature, text);
             Assert.Contains(Tools.sX.Comparer.Localization.Resources.Resources.Print_Changes_in_detail, text);

@@ -1,17 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using DocumentFormat.OpenXml.CustomProperties;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document;
+using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.CustomProperties;
 using Telririo.Common.PrintingX.Document.Elements.Legend;
 using Telririo.Common.PrintingX.Document.Elements.Matrix;
 using Telririo.Common.PrintingX.Document.Elements.Picture;
 using Telririo.Common.PrintingX.Document.Elements.SimpleTable;
 using Telririo.Common.PrintingX.Document.Elements.Table;
+using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 using Telririo.Common.PrintingX.Document.Elements.TableLegend;
 using Telririo.Common.PrintingX.Model;
 using Xunit;
@@ -100,6 +106,44 @@ namespace Telririo.Tests.Printing
             Assert.True(text.IndexOf("second", StringComparison.Ordinal) < text.IndexOf("after table", StringComparison.Ordinal));
         }
 
+        private class FixedWidth : IFixWidthCell
+        {
+            public double Width => 2.5;
+            public override string ToString() => "fixed";
+        }
+
+        /// <summary>
+        /// Two columns whose headers are no text, so vertical header text has nothing to measure; the
+        /// first writes fixed-width cells.
+        /// </summary>
+        private class FixedWidthColumns : TableColumns
+        {
+            protected override IEnumerable<TableColumn> SetupTableColumns()
+            {
+                yield return CreateColumn(new FixedWidth(), new TableColumnOptions { ColumnCellWriter = new TableCellWriterString<FixedWidth>() });
+                yield return CreateColumn(2.5);
+            }
+        }
+
+        [Fact]
+        public void FixedWidthCellsKeepOneTablePropertiesAndGrid()
+        {
+            var definition = new TableDefinition(new FixedWidthColumns());
+            definition.AddNewRow(new FixedWidth(), "text");
+
+            Write(document =>
+            {
+                document.InsertTable(definition);
+                document.InsertVerticalTable(definition).SetWidth(5000);
+            });
+
+            foreach (var table in Body(_path).Elements<DocumentFormat.OpenXml.Wordprocessing.Table>())
+            {
+                Assert.Equal(TableLayoutValues.Fixed, table.Elements<TableProperties>().Single().TableLayout.Type.Value);
+                Assert.Equal("1417", table.Elements<TableGrid>().Single().GetFirstChild<GridColumn>().Width.Value);
+            }
+        }
+
         [Fact]
         public void TablesOfEveryKind()
         {
@@ -145,7 +189,12 @@ namespace Telririo.Tests.Printing
             var text = Write(document => document.InsertMatrix(matrix, "to", "from"), validate: false);
 
             Assert.Contains("5", text);
-            Assert.Single(Body(_path).Elements<DocumentFormat.OpenXml.Wordprocessing.Table>());
+            var table = Body(_path).Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().Single();
+            // Side label, item names and one column per item; the header row's corner continues the label row's.
+            Assert.Equal(4, table.GetFirstChild<TableGrid>().Elements<GridColumn>().Count());
+            var corner = Assert.Single(table.Elements<TableRow>().ElementAt(1).Elements<TableCell>().First().Elements<TableCellProperties>());
+            Assert.Equal(2, corner.GridSpan.Val.Value);
+            Assert.Equal(MergedCellValues.Continue, corner.VerticalMerge.Val.Value);
         }
 
         [Fact]
@@ -181,11 +230,12 @@ namespace Telririo.Tests.Printing
                 document.InsertText("before");
                 document.InsertPageBreak();
                 document.AddRtf(new MemoryStream(Encoding.ASCII.GetBytes(@"{\rtf1\ansi rtf text}")));
+                document.AddRtf(new MemoryStream(Encoding.ASCII.GetBytes(@"{\rtf1\ansi more text}")));
             });
 
             var body = Body(_path);
             Assert.Single(body.Descendants<Break>(), b => b.Type?.Value == BreakValues.Page);
-            Assert.Single(body.Elements<AltChunk>());
+            Assert.Equal(new[] { "ChunkId1", "ChunkId2" }, body.Elements<AltChunk>().Select(c => c.Id.Value));
         }
 
         [Fact]
@@ -194,6 +244,8 @@ namespace Telririo.Tests.Printing
             var width = 0;
             Write(document =>
             {
+                document.SetPageSize(PageSize.Letter);
+                document.SetPageMargins(500, 500u, 500, 500u);
                 document.SetPageSize(PageSize.A4);
                 document.SetPageMargins(1000, 1000u, 1000, 1000u);
                 document.CreatePageNumbers("Seite", JustificationValues.Center);
@@ -203,12 +255,33 @@ namespace Telririo.Tests.Printing
             using (var document = WordprocessingDocument.Open(_path, false))
             {
                 var section = document.MainDocumentPart.Document.Body.Elements<SectionProperties>().Single();
-                Assert.Equal(11906u, section.GetFirstChild<DocumentFormat.OpenXml.Wordprocessing.PageSize>().Width.Value);
+                Assert.Equal(11906u, section.Elements<DocumentFormat.OpenXml.Wordprocessing.PageSize>().Single().Width.Value);
+                Assert.Single(section.Elements<PageMargin>());
                 Assert.Equal(HeaderFooterValues.Default, section.GetFirstChild<FooterReference>().Type.Value);
                 Assert.Contains("Seite", document.MainDocumentPart.FooterParts.Single().Footer.InnerText);
             }
 
             Assert.Equal(11906 - 2000, width);
+        }
+
+        [Fact]
+        public void DoubleCustomPropertyIsWrittenInvariant()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Write(document => document.SetCustomProperties(new List<CustomProperty> { new CustomProperty("Scale", string.Empty) { Value = 2.5, Type = CustomPropertyType.NumberDouble } }));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            using (var document = WordprocessingDocument.Open(_path, false))
+            {
+                Assert.Equal("2.5", document.CustomFilePropertiesPart.Properties.Elements<CustomDocumentProperty>().Single().VTFloat.Text);
+            }
         }
     }
 }

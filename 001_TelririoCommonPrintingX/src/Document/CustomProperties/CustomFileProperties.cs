@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml;
@@ -106,7 +107,7 @@ namespace Telririo.Common.PrintingX.Document.CustomProperties
             {
                 case CustomPropertyType.DateTime:
                     if (property.Value is DateTime)
-                        documentCustomProperty.VTFileTime = new VTFileTime(string.Format("{0:s}Z", Convert.ToDateTime(property.Value)));
+                        documentCustomProperty.VTFileTime = new VTFileTime(string.Format("{0:s}Z", Convert.ToDateTime(property.Value).ToUniversalTime()));
                     break;
                 case CustomPropertyType.NumberInteger:
                     if (property.Value is int)
@@ -114,7 +115,7 @@ namespace Telririo.Common.PrintingX.Document.CustomProperties
                     break;
                 case CustomPropertyType.NumberDouble:
                     if (property.Value is double)
-                        documentCustomProperty.VTFloat = new VTFloat(property.Value.ToString());
+                        documentCustomProperty.VTFloat = new VTFloat(((double)property.Value).ToString(CultureInfo.InvariantCulture));
                     break;
                 case CustomPropertyType.Text:
                     // Text has no type check, so any value is stored via ToString.

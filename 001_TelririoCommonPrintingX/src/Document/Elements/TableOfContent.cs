@@ -5,7 +5,7 @@ namespace Telririo.Common.PrintingX.Document.Elements
 {
     /// <summary>
     /// Builds a table of contents content control followed by a section break with its own page
-    /// setup, and appends both to the end of the given body.
+    /// setup, and adds both at the end of the given body's content.
     /// </summary>
     internal class TableOfContent
     {
@@ -119,11 +119,13 @@ namespace Telririo.Common.PrintingX.Document.Elements
             sectionProperties1.AppendChild(columns1);
             sectionProperties1.AppendChild(docGrid1);
 
-            // Order matters: the section properties must come after the content so they apply to
-            // everything before them.
-            body.AppendChild(block1);
-            body.AppendChild(paragraph12);
-            body.AppendChild(sectionProperties1);
+            // The section properties sit in the empty paragraph after the content, so its section
+            // break applies to everything before it. Both go before the body's own last section
+            // properties, which must stay the body's last child.
+            paragraph12.AppendChild(new ParagraphProperties(sectionProperties1));
+            var bodySectionProperties = body.GetFirstChild<SectionProperties>();
+            body.InsertBefore(block1, bodySectionProperties);
+            body.InsertBefore(paragraph12, bodySectionProperties);
 
         }
     }

@@ -12,7 +12,7 @@ namespace Telririo.Common.PrintingX.Document.Properties
         /// </summary>
         public Inches GetPageWidth(Paragraph paragraph)
         {
-            // First() throws if no PageSize or PageMargin is found after the paragraph.
+            // First() throws if no PageSize or PageMargin is found in or after the paragraph.
             var sectionProperties = GetPageSizeSectionProperties(paragraph);
             var pageSize = (DocumentFormat.OpenXml.Wordprocessing.PageSize)sectionProperties.Elements<DocumentFormat.OpenXml.Wordprocessing.PageSize>().First();
             var pageMargin = (PageMargin)sectionProperties.Elements<PageMargin>().First();
@@ -21,12 +21,13 @@ namespace Telririo.Common.PrintingX.Document.Properties
         }
 
         /// <summary>
-        /// Takes the first PageSize found in the siblings after the element and returns its parent.
+        /// Takes the first PageSize found in the element itself, which holds the section properties
+        /// of a section's last paragraph, or else in the siblings after it, and returns its parent.
         /// The cast fails if that parent is not a SectionProperties.
         /// </summary>
         private static SectionProperties GetPageSizeSectionProperties(OpenXmlElement element)
         {
-            var lastSectionPropertiesElement = element.ElementsAfter().SelectMany(e => e.Descendants<DocumentFormat.OpenXml.Wordprocessing.PageSize>()).First().Parent;
+            var lastSectionPropertiesElement = new[] { element }.Concat(element.ElementsAfter()).SelectMany(e => e.Descendants<DocumentFormat.OpenXml.Wordprocessing.PageSize>()).First().Parent;
             return (SectionProperties)lastSectionPropertiesElement;
         }
     }

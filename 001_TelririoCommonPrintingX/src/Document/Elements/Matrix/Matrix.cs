@@ -59,7 +59,11 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
             TableGrid tg = DocumentElement.CreateIfNotExist<TableGrid>(this);
            
             // The first grid column is 2000 twips wide and holds the item names. Each item then
-            // gets a 600-twip column.
+            // gets a 600-twip column. Printed labels take one more 600-twip column in front.
+            if (_printLabel)
+            {
+                tg.AppendChild(new GridColumn { Width = "600" }); //for row label
+            }
             tg.AppendChild(new GridColumn{ Width = "2000" }); //for label
 
             for (int i = 0; i < _matrixDefinition.MatrixHeader.Count; i++)
@@ -243,15 +247,12 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
             firstRow.TableRowProperties.AppendChild(h);
 
             // This applies only when labels are printed, so that the empty corner cell covers both
-            // leading columns in the header row as well.
+            // leading columns in the header row as well and continues the label row's corner.
             if (_printLabel)
             {
-                var tcp = new TableCellProperties(new OpenXmlElement[] 
-                                                  { 
-                                                      new GridSpan { Val = 2 },
-                                                      new VerticalMerge { Val = MergedCellValues.Restart }
-                                                  });
-                firstRow.Elements<Cell>().ElementAt(0).Append(tcp);              
+                var tcp = firstRow.Elements<Cell>().ElementAt(0).TableCellProperties;
+                tcp.GridSpan = new GridSpan { Val = 2 };
+                tcp.VerticalMerge = new VerticalMerge { Val = MergedCellValues.Continue };
             }
         }
 
@@ -262,11 +263,14 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
         private static UInt32Value CalculateMaxWidth(TableRow tableRow)
         {
             IEnumerable<Cell> cellElements = tableRow.Elements<Cell>();
-            Graphics grfx = Graphics.FromImage(new Bitmap(1, 1));
-            var font = new System.Drawing.Font("Calibri", 10f, FontStyle.Bold);
-
-            // Concatenating 0 keeps Max from throwing when the row has no cells.
-            float maxWidth = cellElements.Select(cell => grfx.MeasureString(cell.InnerText, font).Width).Concat(new float[] { 0 }).Max();
+            float maxWidth;
+            using (var bitmap = new Bitmap(1, 1))
+            using (Graphics grfx = Graphics.FromImage(bitmap))
+            using (var font = new System.Drawing.Font("Calibri", 10f, FontStyle.Bold))
+            {
+                // Concatenating 0 keeps Max from throwing when the row has no cells.
+                maxWidth = cellElements.Select(cell => grfx.MeasureString(cell.InnerText, font).Width).Concat(new float[] { 0 }).Max();
+            }
 
             // Each measured pixel becomes 15 twips, which matches 1440 twips per inch at 96 pixels
             // per inch. The cast to uint drops the fraction before the multiplication, so 87.6 px

@@ -121,7 +121,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                                                             new DocumentFormat.OpenXml.OpenXmlElement[]
                                                             {
                                                                 new D.Offset() { X = 0L, Y = 0L },
-                                                                new D.Extents() { Cx = 215661, Cy = 215660 }
+                                                                new D.Extents() { Cx = widthInEmu, Cy = heightInEmu }
                                                             }),
                                                         new D.PresetGeometry(
                                                             new DocumentFormat.OpenXml.OpenXmlElement[]

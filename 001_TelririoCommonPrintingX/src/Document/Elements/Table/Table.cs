@@ -109,11 +109,10 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
 
             if (containsFixWidthCell)
             {
-                var tableProperties = new TableProperties();
+                var tableProperties = GetFirstChild<TableProperties>();
                 var tableLayout1 = new TableLayout() {Type = TableLayoutValues.Fixed};
-                tableProperties.Append(tableLayout1);
-                Append(tableProperties);
-                Append(gridEntries);
+                tableProperties.TableLayout = tableLayout1;
+                ReplaceChild(gridEntries, GetFirstChild<TableGrid>());
             }
 
             // Rows are appended last so table properties and grid precede them.
@@ -187,8 +186,8 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
         /// </summary>
         private uint PredictHeaderHeight()
         {
-            // Max throws if no column has a string, int or char header.
-            var longestText = _tableDefinition.Columns.Where(c => c.Header.CellData is string || c.Header.CellData is int || c.Header.CellData is char).Max(h => h.Header.CellData.ToString().Length);
+            // With no string, int or char header the longest text counts as 0.
+            var longestText = _tableDefinition.Columns.Where(c => c.Header.CellData is string || c.Header.CellData is int || c.Header.CellData is char).Select(h => h.Header.CellData.ToString().Length).DefaultIfEmpty().Max();
             var columnHeight = 1000u;
             // Parsing the product replaces the 1000 fallback; on failure TryParse writes 0 into
             // the out variable rather than keeping 1000.

@@ -31,7 +31,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             }
 
             // A column with its own cell writer only accepts values whose runtime type that writer
-            // can write; a null value here throws instead of returning false.
+            // can write; the writer is asked with no type for a null value.
             if (!CanAddData(rowData))
             {
                 throw new TelririoException($"Row data entry does not match to custom column cell printer");
@@ -45,7 +45,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             for (int i = 0; i < Columns.Count; i++)
             {
                 TableColumn column = Columns[i];
-                if (column.HasWriter() && !column.Options.ColumnCellWriter.CanWrite(rowData[i].GetType()))
+                if (column.HasWriter() && !column.Options.ColumnCellWriter.CanWrite(rowData[i]?.GetType()))
                 {
                     return false;
                 }

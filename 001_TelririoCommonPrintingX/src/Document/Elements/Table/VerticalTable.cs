@@ -87,11 +87,10 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             // requested a fixed width; otherwise the automatic layout stays.
             if (hasFixWidthCells)
             {
-                var tblPr = new TableProperties();
+                var tblPr = GetFirstChild<TableProperties>();
                 var tblLayout = new TableLayout {Type = TableLayoutValues.Fixed};
-                tblPr.Append(tblLayout);
-                Append(tblPr);
-                Append(tableGrid);
+                tblPr.TableLayout = tblLayout;
+                ReplaceChild(tableGrid, GetFirstChild<TableGrid>());
             }
             
             Append(rows);
@@ -127,6 +126,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             // is not used for sizing.
             width.Width = "5000";
             width.Type = TableAutoWidth;
+            Width = width;
         }
     }
 }

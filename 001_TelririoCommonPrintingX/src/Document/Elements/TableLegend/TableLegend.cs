@@ -30,9 +30,10 @@ namespace Telririo.Common.PrintingX.Document.Elements.TableLegend
             foreach (IList<object> row in _tableDefinition.TableData)
             {
                 Row tr = CreateRow();
+                var cellIndex = 0;
                 foreach (object cellData in row)
                 {
-                    WriteCellData(row, cellData, tr);
+                    WriteCellData(cellIndex++, cellData, tr);
                 }
 
                 AdjustCellProperties(tr);
@@ -41,12 +42,9 @@ namespace Telririo.Common.PrintingX.Document.Elements.TableLegend
             }
         }
 
-        private void WriteCellData(IList<object> row, object cellData, Row tr)
+        private void WriteCellData(int cellIndex, object cellData, Row tr)
         {
-            // IndexOf returns the first equal entry, so repeated values in a row all get the
-            // options of the first matching column.
-            int cellIndex = row.IndexOf(cellData);
-
+            // Each value gets the options of its own column, also when values repeat in a row.
             Cell cell = tr.AddNewCell(cellData, _tableDefinition.GetColumnOptions(cellIndex));
         }
     }
