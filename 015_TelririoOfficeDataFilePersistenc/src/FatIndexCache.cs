@@ -68,9 +68,11 @@ namespace Telririo.Office.Data.FilePersistence {
                         // remove file, if cache timestamp is newer than current file
                         if (lastChangedDate < cacheTimestamp) {
                             _ioProvider.FileDelete(fatIndexFile);
-                            _indexTypeToLastChange.Remove(fatIndexType);
                         } else {
+                            // else the file registered before is the older one
+                            _indexTypeToLastChange[fatIndexType] = lastChangedDate;
                             lock (_fatIndexCacheTypeToFile) {
+                                _ioProvider.FileDelete(Path.Combine(_fatIndexPath, _fatIndexCacheTypeToFile[fatIndexType]));
                                 _fatIndexCacheTypeToFile[fatIndexType] = fi.Name;
                             }
                         }

@@ -156,11 +156,12 @@ namespace Telririo.Office.Data.FilePersistence {
             } else if (_fatIndexCache.FatIndexFileExists(typeName)) {
                 // first try to load the fat index from disk
                 try {
-                    retval = _fatIndexCache.Load(typeName);
+                    // A file that does not hold an index list counts as a failed load.
+                    retval = _fatIndexCache.Load(typeName) ?? throw new InvalidDataException("fat index file holds no index list: " + typeName);
 
                     // After a successful load, the disk file is unregistered and deleted. The
                     // in-memory list is the only copy until dispose writes it back. If loading
-                    // throws, nothing is removed.
+                    // fails, nothing is removed.
                     var fatIndexFile = _fatIndexCache.RemoveFatIndexFile(typeName);
                     _fatIndexCache.RemoveFatIndex(typeName);
                     _ioProvider.FileDelete(fatIndexFile);

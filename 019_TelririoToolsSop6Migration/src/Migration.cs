@@ -85,22 +85,28 @@ namespace Telririo.Tools.Sop6Migration
             InitWorkspaceAndKomponentenLexikon();
 
             _logService.Information("DoMigration Start: Get Files");
-            foreach (FileInfo inputFile in GetFiles(settings))
+            try
             {
-                // Repair comes first, so the migrator reads the fixed table of content.
-                RepairFileIfNecessary(inputFile);
+                foreach (FileInfo inputFile in GetFiles(settings))
+                {
+                    // Repair comes first, so the migrator reads the fixed table of content.
+                    RepairFileIfNecessary(inputFile);
 
-                // CurrentUser.Properties is only set by InitWorkspaceAndKomponentenLexikon, which
-                // must run before this loop.
-                var migrator = new FileMigratorWrapper(inputFile, new FileInfo(settings.Output), CurrentUser.Properties);
+                    // CurrentUser.Properties is only set by InitWorkspaceAndKomponentenLexikon, which
+                    // must run before this loop.
+                    var migrator = new FileMigratorWrapper(inputFile, new FileInfo(settings.Output), CurrentUser.Properties);
 
-                _logService.Information($"DoMigration: perform migration for file {inputFile.FullName}");
+                    _logService.Information($"DoMigration: perform migration for file {inputFile.FullName}");
 
-                migrator.PerformMigration(targetVersion);
+                    migrator.PerformMigration(targetVersion);
+                }
             }
-
-            // Runs even when no files were found, because the workspace was created regardless.
-            Teardown();
+            finally
+            {
+                // Runs even when no files were found or a file failed, because the workspace was
+                // created regardless.
+                Teardown();
+            }
             _logService.Information("DoMigration: finished");
         }
 
@@ -118,14 +124,19 @@ namespace Telririo.Tools.Sop6Migration
         {
             InitWorkspaceAndKomponentenLexikon();
 
-            foreach (FileInfo inputFile in GetFiles(settings))
+            try
             {
-                var migrator = new FileMigratorWrapper(inputFile, new FileInfo(settings.Output), CurrentUser.Properties);
+                foreach (FileInfo inputFile in GetFiles(settings))
+                {
+                    var migrator = new FileMigratorWrapper(inputFile, new FileInfo(settings.Output), CurrentUser.Properties);
 
-                migrator.PerformDownMigration(targetVersion);
+                    migrator.PerformDownMigration(targetVersion);
+                }
             }
-
-            Teardown();
+            finally
+            {
+                Teardown();
+            }
         }
 
         /// <summary>
@@ -166,8 +177,7 @@ namespace Telririo.Tools.Sop6Migration
             // "C:\p\plan_converted.c10".
             if (inputFile.FullName.Equals(outputFile.FullName))
             {
-                output = inputFile.FullName.Replace(inputFile.Extension, ".c10".ToLower()).
-                    Replace(".c10".ToLower(), "_converted" + ".c10".ToLower());
+                output = Path.Combine(inputFile.DirectoryName, Path.GetFileNameWithoutExtension(inputFile.Name) + "_converted" + ".c10".ToLower());
             }
 
             return output;

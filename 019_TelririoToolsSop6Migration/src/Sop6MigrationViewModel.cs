@@ -217,13 +217,13 @@ namespace Telririo.Tools.Sop6Migration
             CompositeFeedback.AddInfo($"||== RESULT [Processing {_inputFilePathesForRun.Count:D3} file(s)] ========================================||");
             CompositeFeedback.AddInfo(string.Empty);
 
+            MigratedFiles.Clear();
             if (_inputFilePathesForRun.Count == 0)
             {
                 CompositeFeedback.AddError(Resources.Sop6MigrationViewModel_RunMigrationError_NoFilesFoundForMigration);
                 return;
             }
 
-            MigratedFiles.Clear();
             foreach (var file in _inputFilePathesForRun)
             {
                 var settings = new MigrationSettings();

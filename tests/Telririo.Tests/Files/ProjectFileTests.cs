@@ -39,7 +39,7 @@ namespace Telririo.Tests.Files
         [Fact]
         public void CprInformationIsReadFromTheArchive()
         {
-            var cpx = Text("<feldgeraet><knoten><name>North</name><knotenNr>4</knotenNr></knoten><sourceSystem>Planner</sourceSystem><sourceVersion>2.1</sourceVersion><znr>9</znr></feldgeraet>");
+            var cpx = Text("<feldgeraet><knoten><name>North</name><knotenNr>4</knotenNr></knoten><sourceSystem>Planner</sourceSystem><sourceVersion>21</sourceVersion><znr>9</znr></feldgeraet>");
             var cpr = new CprMetaFile(new InMemoryFile("device.cpr", Zip(new Dictionary<string, byte[]> { ["device.cpx"] = cpx }, "<zip-password>")));
 
             cpr.Read();
@@ -47,7 +47,8 @@ namespace Telririo.Tests.Files
             Assert.Equal("North", cpr._information.KnotenName);
             Assert.Equal(4, cpr._information.KnotenNr);
             Assert.Equal(9, cpr._information.ZNr);
-            Assert.Equal("2.1", cpr._information.SourceVersion);
+            Assert.Equal("21", cpr._information.SourceVersion);
+            Assert.Equal(21, cpr._information.FieldDeviceSourceVersion);
         }
 
         [Fact]

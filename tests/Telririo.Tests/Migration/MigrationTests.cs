@@ -159,7 +159,8 @@ namespace Telririo.Tests.Migration
                 Assert.Equal("Knoten k2", persistence.LoadIndexEntry("k2", typeof(Knoten)).Name);
             }
 
-            Assert.True(File.Exists(Path.Combine(path, "index", "fat", ConfigFiles.BuildFatIndexFilename(nameof(Knoten)))));
+            var fat = Path.Combine(path, "index", "fat", ConfigFiles.BuildFatIndexFilename(nameof(Knoten)));
+            Assert.True(File.Exists(fat));
             foreach (var single in Directory.GetFiles(Path.Combine(path, "index"), "*.idx"))
             {
                 File.Delete(single);
@@ -169,6 +170,13 @@ namespace Telririo.Tests.Migration
             {
                 Assert.Equal(2, persistence.LoadIndex(typeof(Knoten)).Count);
                 Assert.Equal(ScalaModelVersion.CurrentVersion.version, persistence.GetSemanticMigrationVersion());
+            }
+
+            // A fat index file that holds no index list is passed over for the single index files.
+            IoProviderFactory.CreateBinaryFileIoProvider().SaveFile(fat, "no index");
+            using (var persistence = (FileScalaPersistence)Factory.CreateFilePersistenceLayer(path))
+            {
+                Assert.Empty(persistence.LoadIndex(typeof(Knoten)));
             }
         }
     }

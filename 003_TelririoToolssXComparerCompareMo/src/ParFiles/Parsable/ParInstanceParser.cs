@@ -12,7 +12,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.ParFiles.Parsable
         {
             byte[] byteArray = ConvertHexStringToByteArray(data);
 
-            var reader = new ParInstanceDataReader(byteArray);
+            var reader = new ParInstanceDataReader(byteArray) { Encoding = encoding };
             var header = ParseHeader(reader);
             var payload = ParsePayload(reader, encoding);
 

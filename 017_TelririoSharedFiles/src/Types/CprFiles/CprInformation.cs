@@ -53,8 +53,8 @@ namespace Telririo.Shared.Files.Types.CprFiles
             SourceVersion = xml.ParseNode("sourceVersion");
             
             XmlStructVersion = xml.ParseNode<int>("xmlStructVersion");
-            // This reads the same "sourceSystem" node as SourceSystem, parsed as an integer.
-            FieldDeviceSourceVersion = xml.ParseNode<int>("sourceSystem");
+            // The source version node, parsed as an integer.
+            FieldDeviceSourceVersion = xml.ParseNode<int>("sourceVersion");
             
             VsrNr = xml.ParseNode<int>("vsrNr");
             ZNr = xml.ParseNode<int>("znr");

@@ -81,7 +81,7 @@ namespace Telririo.Shared.Files.Types.CprFiles
         /// </summary>
         private byte[] Unzip(byte[] data, string targetFileExtension)
         {
-            var zip = ZipFile.Read(new MemoryStream(data));
+            using var zip = ZipFile.Read(new MemoryStream(data));
 
             var zipEntry = zip.Entries.FirstOrDefault(e => 
                 Path.GetExtension(e.FileName)?.ToLower() == targetFileExtension);

@@ -366,7 +366,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
                 return true;
             }
 
-            ZipFile zipFile = ZipFile.Read(new MemoryStream(SxFileContent.Container.Data));
+            using ZipFile zipFile = ZipFile.Read(new MemoryStream(SxFileContent.Container.Data));
             foreach (var entry in zipFile.Entries)
             {
                 if (entry.FileName.StartsWith("KnotenVersion") && entry.FileName.EndsWith(".bin"))
