@@ -72,7 +72,7 @@ namespace Telririo.Office.Data.FilePersistence {
                             // else the file registered before is the older one
                             _indexTypeToLastChange[fatIndexType] = lastChangedDate;
                             lock (_fatIndexCacheTypeToFile) {
-                                _ioProvider.FileDelete(Path.Combine(_fatIndexPath, _fatIndexCacheTypeToFile[fatIndexType]));
+                                _ioProvider.FileDelete(GetFatIndexFile(fatIndexType));
                                 _fatIndexCacheTypeToFile[fatIndexType] = fi.Name;
                             }
                         }

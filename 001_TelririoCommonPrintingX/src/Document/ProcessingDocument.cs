@@ -471,11 +471,7 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         // replaced in its place, so each section keeps one margin element.
         foreach (var sectionProperty in sectionsProperties)
         {
-            var existingMargin = sectionProperty.GetFirstChild<PageMargin>();
-            if (existingMargin != null)
-                sectionProperty.ReplaceChild(margin, existingMargin);
-            else
-                sectionProperty.AppendChild(margin);
+            ReplaceOrAppend(sectionProperty, margin);
         }
     }
 
@@ -491,12 +487,21 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
                 Height = pageSize.Height,
                 Width = pageSize.Width
             };
-            var existingPageSize = sectionProperty.GetFirstChild<DocumentFormat.OpenXml.Wordprocessing.PageSize>();
-            if (existingPageSize != null)
-                sectionProperty.ReplaceChild(newPageSize, existingPageSize);
-            else
-                sectionProperty.AppendChild(newPageSize);
+            ReplaceOrAppend(sectionProperty, newPageSize);
         }
+    }
+
+    /// <summary>
+    /// Puts the element in the place of the section's existing element of its type, or at the end
+    /// when there is none.
+    /// </summary>
+    private static void ReplaceOrAppend<T>(SectionProperties sectionProperty, T element) where T : OpenXmlElement
+    {
+        var existing = sectionProperty.GetFirstChild<T>();
+        if (existing != null)
+            sectionProperty.ReplaceChild(element, existing);
+        else
+            sectionProperty.AppendChild(element);
     }
 
     public void CreatePageNumbers(string localizedPage, JustificationValues justification)
