@@ -178,9 +178,7 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         AlternativeFormatImportPart chunk = _document.MainDocumentPart.AddAlternativeFormatImportPart(AlternativeFormatImportPartType.Rtf, chunkId);
 
         chunk.FeedData(rtfDocument);
-        var altChunk = new AltChunk { Id = chunkId };
-
-        return altChunk;
+        return new AltChunk { Id = chunkId };
     }
 
     /// <summary>
@@ -228,7 +226,7 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         // Falls back to "auto" when the matrix style is missing or has no borders.
         var boarderColor = "auto";
         // Retrieving the right border color from the document instead
-        Style style = _document.MainDocumentPart.StyleDefinitionsPart.Styles.OfType<Style>().FirstOrDefault(s => s.StyleId == "Telririo-Matrix");
+        Style style = _document.MainDocumentPart.StyleDefinitionsPart.Styles.OfType<Style>().FirstOrDefault(s => s.StyleId == TelririoPrintingStyle.MATRIX_STYLE_NAME);
         if (style != null)
         {
             // Searching first for only the first column
@@ -576,20 +574,20 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
 
     private Footer GenerateFooterPartContent(FooterPart part)
     {
-        Footer footer1 = new Footer();
-        Paragraph paragraph3 = new Paragraph() { RsidParagraphAddition = "00164C17", RsidRunAdditionDefault = "00164C17" };
+        Footer footer = new Footer();
+        Paragraph paragraph = new Paragraph() { RsidParagraphAddition = "00164C17", RsidRunAdditionDefault = "00164C17" };
 
-        ParagraphProperties paragraphProperties2 = new ParagraphProperties();
-        ParagraphStyleId paragraphStyleId6 = new ParagraphStyleId() { Val = "Footer" };
+        ParagraphProperties paragraphProperties = new ParagraphProperties();
+        ParagraphStyleId paragraphStyleId = new ParagraphStyleId() { Val = "Footer" };
 
-        paragraphProperties2.Append(paragraphStyleId6);
+        paragraphProperties.Append(paragraphStyleId);
 
-        paragraph3.Append(paragraphProperties2);
+        paragraph.Append(paragraphProperties);
 
-        footer1.Append(paragraph3);
+        footer.Append(paragraph);
 
-        part.Footer = footer1;
-        return footer1;
+        part.Footer = footer;
+        return footer;
     }
     #endregion
 
@@ -762,24 +760,22 @@ public sealed class ProcessingDocument : IPrintingDocument, IDisposable
         var paragraphProperties = new ParagraphProperties(new ParagraphStyleId() { Val = styleTag });
         var headerText = new Run(new Text(header));
 
-        var headerParagraph = new Paragraph(paragraphProperties, headerText)
+        return new Paragraph(paragraphProperties, headerText)
         {
             RsidParagraphAddition = "00F53366",
             RsidParagraphProperties = "00F53366",
             RsidRunAdditionDefault = "00F53366"
         };
-
-        return headerParagraph;
     }
 
     private static string GetHeaderStyleTag(HeaderLevel level)
     {
         switch (level)
         {
-            case HeaderLevel.Level1: return "Telririo-Heading1";
-            case HeaderLevel.Level2: return "Telririo-Heading2";
-            case HeaderLevel.Level3: return "Telririo-Heading3";
-            case HeaderLevel.Level4: return "Telririo-Heading4";
+            case HeaderLevel.Level1: return TelririoPrintingStyle.HEADING1;
+            case HeaderLevel.Level2: return TelririoPrintingStyle.HEADING2;
+            case HeaderLevel.Level3: return TelririoPrintingStyle.HEADING3;
+            case HeaderLevel.Level4: return TelririoPrintingStyle.HEADING4;
 
             // Only levels 1 to 4 have a style. Any other value throws.
             default: throw new ArgumentException($"Supplied header level \"{level}\" not recognized.");

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Design.Serialization;
 
 namespace Telririo.Common.PrintingX.Document
 {
@@ -77,13 +76,7 @@ namespace Telririo.Common.PrintingX.Document
 
         public override bool Equals(object o)
         {
-            bool flag = false;
-            if (o != null && o is Size)
-            {
-                Size b = (Size)o;
-                flag = Size.Equals(this, b);
-            }
-            return flag;
+            return o is Size size && Size.Equals(this, size);
         }
 
         public bool Equals(Size value)

@@ -96,8 +96,8 @@ namespace Telririo.Common.PrintingX.Document
             // Dimensions are in twentieths of a point, and 11906 x 16838 is A4 portrait.
             var pgz = new DocumentFormat.OpenXml.Wordprocessing.PageSize
             {
-                Width = 11906U, 
-                Height = 16838U
+                Width = PageSize.A4.Width,
+                Height = PageSize.A4.Height
             };
 
             // Margins use the same units. Top and Bottom are signed values, while the others are
@@ -110,7 +110,7 @@ namespace Telririo.Common.PrintingX.Document
                 Left = 1417U,
                 Header = 708U,
                 Footer = 708U,
-                Gutter = (uint)0
+                Gutter = 0U
             };
 
             var c = new Columns

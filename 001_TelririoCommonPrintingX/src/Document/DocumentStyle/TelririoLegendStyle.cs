@@ -20,7 +20,7 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             var styleTableProperties = new StyleTableProperties();
 
             // Widths in Dxa are twentieths of a point, so 108 gives a 5.4 pt left cell margin.
-            var tableCellMarginDefault = new TableCellMarginDefault(new TableCellLeftMargin() { Width = (Int16Value)108, Type = TableWidthValues.Dxa });
+            var tableCellMarginDefault = new TableCellMarginDefault(new TableCellLeftMargin() { Width = 108, Type = TableWidthValues.Dxa });
 
             var tableBorders = new TableBorders();
 

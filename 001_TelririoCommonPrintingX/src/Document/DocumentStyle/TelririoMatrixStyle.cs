@@ -23,34 +23,34 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
         {
             // Default = true marks this as the document's default table style. A table with no
             // style reference of its own picks it up.
-            Style rr = new Style()
+            Style style = new Style()
             {
                 Type = StyleValues.Table,
                 Default = true,
                 CustomStyle = true
             };
 
-            StyleName styleName3 = new StyleName() { Val = _styleId };
+            StyleName styleName = new StyleName() { Val = _styleId };
 
-            StyleTableProperties styleTableProperties1 = new StyleTableProperties();
+            StyleTableProperties styleTableProperties = new StyleTableProperties();
             // A band size of 1 means banding alternates on every row. The column band size below
             // does the same for columns.
-            TableStyleRowBandSize tableStyleRowBandSize1 = new TableStyleRowBandSize() { Val = 1 };
+            TableStyleRowBandSize tableStyleRowBandSize = new TableStyleRowBandSize() { Val = 1 };
 
-            TableIndentation tableIndentation2 = new TableIndentation() { Width = 0, Type = TableWidthUnitValues.Dxa };
+            TableIndentation tableIndentation = new TableIndentation() { Width = 0, Type = TableWidthUnitValues.Dxa };
 
             // Only left and right padding is applied, 35 dxa each, which is 35/20 = 1.75 pt. Top
             // and bottom are 0 so the cells stay compact.
-            TableCellMarginDefault tableCellMarginDefault1 = new TableCellMarginDefault(
+            TableCellMarginDefault tableCellMarginDefault = new TableCellMarginDefault(
                 new TopMargin() { Width = "0", Type = TableWidthUnitValues.Dxa },
                 new TableCellLeftMargin() { Width = 35, Type = TableWidthValues.Dxa },
                 new BottomMargin() { Width = "0", Type = TableWidthUnitValues.Dxa },
                 new TableCellRightMargin() { Width = 35, Type = TableWidthValues.Dxa });
-            TableStyleColumnBandSize tableStyleColumnBandSize2 = new TableStyleColumnBandSize() { Val = 1 };
+            TableStyleColumnBandSize tableStyleColumnBandSize = new TableStyleColumnBandSize() { Val = 1 };
 
             // Size is in eighths of a point, so 4U is a 0.5 pt line. Inside borders are included
             // so that every cell in the grid is outlined.
-            TableBorders tableBorders1 = new TableBorders(
+            TableBorders tableBorders = new TableBorders(
             new TopBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, Size = 4U, Space = 0U },
             new LeftBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, Size = 4U, Space = 0U },
             new BottomBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, Size = 4U, Space = 0U },
@@ -59,22 +59,22 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             new InsideVerticalBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, Size = 4U, Space = 0U }
             );
 
-            styleTableProperties1.Append(
-               tableStyleRowBandSize1,
-               tableStyleColumnBandSize2,
-               tableIndentation2,
-               tableBorders1,
-               tableCellMarginDefault1);
+            styleTableProperties.Append(
+               tableStyleRowBandSize,
+               tableStyleColumnBandSize,
+               tableIndentation,
+               tableBorders,
+               tableCellMarginDefault);
             // Line 240 with Auto is single spacing (240/240). After = 0 removes the space below
             // each paragraph inside cells.
-            StyleParagraphProperties styleParagraphPropertiesLegende = new StyleParagraphProperties(new SpacingBetweenLines()
+            StyleParagraphProperties styleParagraphProperties = new StyleParagraphProperties(new SpacingBetweenLines()
             {
                 After = "0",
                 Line = "240",
                 LineRule = LineSpacingRuleValues.Auto
             });
 
-            StyleRunProperties stylelegendeRunProperties = new StyleRunProperties(
+            StyleRunProperties styleRunProperties = new StyleRunProperties(
               new Color() { Val = "2F5496", ThemeColor = ThemeColorValues.Accent1, ThemeShade = "BF" }
                );
 
@@ -84,16 +84,16 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             // Children are appended in this order: name, paragraph props, run props, table props,
             // then conditional overrides. Word expects the child elements of a style in schema
             // order.
-            rr.Append(
-            styleName3,
-            styleParagraphPropertiesLegende,
-            stylelegendeRunProperties,
-            styleTableProperties1,
+            style.Append(
+            styleName,
+            styleParagraphProperties,
+            styleRunProperties,
+            styleTableProperties,
             firstRow,
             firstCol
             );
 
-            return rr;
+            return style;
         }
 
         private static TableStyleProperties CreateFirstColumnStyle()

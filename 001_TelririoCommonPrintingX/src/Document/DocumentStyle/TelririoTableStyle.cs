@@ -30,26 +30,26 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             var style = new DocumentFormat.OpenXml.Wordprocessing.Style() { Type = StyleValues.Table, StyleId = _styleId, Default = true, CustomStyle = true };
             var styleName = new DocumentFormat.OpenXml.Wordprocessing.StyleName() { Val = _styleId };
 
-            var styleTableProperties2 = new DocumentFormat.OpenXml.Wordprocessing.StyleTableProperties();
+            var styleTableProperties = new DocumentFormat.OpenXml.Wordprocessing.StyleTableProperties();
             // A band size of 1 banded row and 1 banded column per stripe.
-            var tableStyleRowBandSize2 = new DocumentFormat.OpenXml.Wordprocessing.TableStyleRowBandSize() { Val = 1 };
+            var tableStyleRowBandSize = new DocumentFormat.OpenXml.Wordprocessing.TableStyleRowBandSize() { Val = 1 };
             // Dxa units are twentieths of a point, so the 35 margins below are 1.75 pt each side
             // and the zero indent keeps tables flush with the text margin.
-            var tableIndentation2 = new DocumentFormat.OpenXml.Wordprocessing.TableIndentation() { Width = 0, Type = TableWidthUnitValues.Dxa };
+            var tableIndentation = new DocumentFormat.OpenXml.Wordprocessing.TableIndentation() { Width = 0, Type = TableWidthUnitValues.Dxa };
 
-            var tableCellMarginDefault1 = new DocumentFormat.OpenXml.Wordprocessing.TableCellMarginDefault(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.TopMargin() { Width = "0", Type = TableWidthUnitValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.TableCellLeftMargin() { Width = (Int16Value)35, Type = TableWidthValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.BottomMargin() { Width = "0", Type = TableWidthUnitValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.TableCellRightMargin() { Width = (Int16Value)35, Type = TableWidthValues.Dxa } });
-            var tableStyleColumnBandSize1 = new DocumentFormat.OpenXml.Wordprocessing.TableStyleColumnBandSize() { Val = 1 };
+            var tableCellMarginDefault = new DocumentFormat.OpenXml.Wordprocessing.TableCellMarginDefault(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.TopMargin() { Width = "0", Type = TableWidthUnitValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.TableCellLeftMargin() { Width = 35, Type = TableWidthValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.BottomMargin() { Width = "0", Type = TableWidthUnitValues.Dxa }, new DocumentFormat.OpenXml.Wordprocessing.TableCellRightMargin() { Width = 35, Type = TableWidthValues.Dxa } });
+            var tableStyleColumnBandSize = new DocumentFormat.OpenXml.Wordprocessing.TableStyleColumnBandSize() { Val = 1 };
 
             // Border Size is in eighths of a point: 4 gives a half-point line on every edge and
             // between all cells.
-            var tableBorders2 = new DocumentFormat.OpenXml.Wordprocessing.TableBorders(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.TopBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U }, new DocumentFormat.OpenXml.Wordprocessing.LeftBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U }, new DocumentFormat.OpenXml.Wordprocessing.BottomBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U }, new DocumentFormat.OpenXml.Wordprocessing.RightBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U }, new DocumentFormat.OpenXml.Wordprocessing.InsideHorizontalBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U }, new DocumentFormat.OpenXml.Wordprocessing.InsideVerticalBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U } });
+            var tableBorders = new DocumentFormat.OpenXml.Wordprocessing.TableBorders(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.TopBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U }, new DocumentFormat.OpenXml.Wordprocessing.LeftBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U }, new DocumentFormat.OpenXml.Wordprocessing.BottomBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U }, new DocumentFormat.OpenXml.Wordprocessing.RightBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U }, new DocumentFormat.OpenXml.Wordprocessing.InsideHorizontalBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U }, new DocumentFormat.OpenXml.Wordprocessing.InsideVerticalBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U } });
 
-            styleTableProperties2.Append(tableStyleRowBandSize2, tableStyleColumnBandSize1, tableIndentation2, tableBorders2, tableCellMarginDefault1);
+            styleTableProperties.Append(tableStyleRowBandSize, tableStyleColumnBandSize, tableIndentation, tableBorders, tableCellMarginDefault);
 
             // Line 240 with Auto rule is single spacing, and After 0 drops the gap below each
             // paragraph inside cells.
-            var styleParagraphProperties1 = new DocumentFormat.OpenXml.Wordprocessing.StyleParagraphProperties(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.SpacingBetweenLines() { After = "0", Line = "240", LineRule = LineSpacingRuleValues.Auto } });
-            var styleRunProperties2 = new DocumentFormat.OpenXml.Wordprocessing.StyleRunProperties(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.Color() { Val = "2F5496", ThemeColor = ThemeColorValues.Accent1, ThemeShade = "BF" } });
+            var styleParagraphProperties = new DocumentFormat.OpenXml.Wordprocessing.StyleParagraphProperties(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.SpacingBetweenLines() { After = "0", Line = "240", LineRule = LineSpacingRuleValues.Auto } });
+            var styleRunProperties = new DocumentFormat.OpenXml.Wordprocessing.StyleRunProperties(new OpenXmlElement[] { new DocumentFormat.OpenXml.Wordprocessing.Color() { Val = "2F5496", ThemeColor = ThemeColorValues.Accent1, ThemeShade = "BF" } });
 
             var firstRow = CreateFirstRowStyle();
             var lastRow = CreateLastRowStyleTable();
@@ -60,9 +60,9 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             // paragraph and run properties, table properties, then the overrides.
             style.Append(
                     styleName,
-                    styleParagraphProperties1,
-                    styleRunProperties2,
-                    styleTableProperties2,
+                    styleParagraphProperties,
+                    styleRunProperties,
+                    styleTableProperties,
                     firstRow,
                     lastRow,
                     firstColumn,
@@ -87,10 +87,10 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             // column neither bold nor bordered.
             if (_firstColumnProperties != null)
             {
-                var c1 = CreateBasePropertyStyle();
+                var runProperties = CreateBasePropertyStyle();
                 // The empty table-properties element sits between run and cell properties to keep
                 // the schema's child order inside the override.
-                firstColumn.Append(c1, new TableStyleConditionalFormattingTableProperties(), _firstColumnProperties);
+                firstColumn.Append(runProperties, new TableStyleConditionalFormattingTableProperties(), _firstColumnProperties);
             }
 
             return firstColumn;
@@ -116,16 +116,16 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             var lastRow = new TableStyleProperties()
             { Type = TableStyleOverrideValues.LastRow };
 
-            var c2 = CreateBasePropertyStyle();
+            var runProperties = CreateBasePropertyStyle();
 
             // A doubled top border, still half a point wide, separates the last row from the body;
             // it only changes that edge.
-            var p3 = new TableStyleConditionalFormattingTableCellProperties(new OpenXmlElement[] { new TableCellBorders(new OpenXmlElement[] {
-                     new TopBorder() { Val = BorderValues.Double, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)4U, Space = (UInt32Value)0U } }) });
+            var cellProperties = new TableStyleConditionalFormattingTableCellProperties(new OpenXmlElement[] { new TableCellBorders(new OpenXmlElement[] {
+                     new TopBorder() { Val = BorderValues.Double, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 4U, Space = 0U } }) });
             lastRow.Append(
-                c2,
+                runProperties,
                 new TableStyleConditionalFormattingTableProperties(),
-                p3);
+                cellProperties);
             return lastRow;
         }
 

@@ -17,7 +17,7 @@ namespace Telririo.Common.PrintingX.Document.DocumentStyle
             // Size 12 is one and a half points, three times the table's normal border, marking the
             // label column's right edge.
             return new TableStyleConditionalFormattingTableCellProperties(new OpenXmlElement[] { new TableCellBorders(new OpenXmlElement[] {
-                    new RightBorder() { Val = BorderValues.Single, Color = "8EAADB", ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = (UInt32Value)12U, Space = (UInt32Value)0U } }) });
+                    new RightBorder() { Val = BorderValues.Single, Color = TelririoPrintingStyle.TABLE_BORDER_COLOR, ThemeColor = ThemeColorValues.Accent1, ThemeTint = "99", Size = 12U, Space = 0U } }) });
         }
     }
 }

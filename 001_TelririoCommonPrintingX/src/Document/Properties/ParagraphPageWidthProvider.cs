@@ -14,8 +14,8 @@ namespace Telririo.Common.PrintingX.Document.Properties
         {
             // First() throws if no PageSize or PageMargin is found in or after the paragraph.
             var sectionProperties = GetPageSizeSectionProperties(paragraph);
-            var pageSize = (DocumentFormat.OpenXml.Wordprocessing.PageSize)sectionProperties.Elements<DocumentFormat.OpenXml.Wordprocessing.PageSize>().First();
-            var pageMargin = (PageMargin)sectionProperties.Elements<PageMargin>().First();
+            var pageSize = sectionProperties.Elements<DocumentFormat.OpenXml.Wordprocessing.PageSize>().First();
+            var pageMargin = sectionProperties.Elements<PageMargin>().First();
             var paragraphWidthInDxa = pageSize.Width.Value - pageMargin.Left.Value - pageMargin.Right.Value;
             return Inches.FromDxa(paragraphWidthInDxa);
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 // ReSharper disable InconsistentNaming
@@ -35,7 +36,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
         private void SetupAppearance()
         {
             var tStyle = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
-            tStyle.Val = new StringValue("Telririo-Matrix");
+            tStyle.Val = TelririoPrintingStyle.MATRIX_STYLE_NAME;
         }
 
         private void ConstructMatrix()
@@ -93,7 +94,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
                     // the merge, middle rows continue it, and the last row continues it while also
                     // setting the margin and the vertical centring. With a single item, only the
                     // restart cell is written.
-                    var tcp0 = new TableCellProperties(
+                    var labelCellProperties = new TableCellProperties(
                         new VerticalMerge {Val = MergedCellValues.Restart},
                         new TextDirection {Val = TextDirectionValues.BottomToTopLeftToRight},
                         new TableCellWidth {Width = "0", Type = TableWidthUnitValues.Auto},
@@ -105,7 +106,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
                                                   Space = 0U
                                               }));
 
-                    var tcp1 = new TableCellProperties(
+                    var middleCellProperties = new TableCellProperties(
                         new VerticalMerge { Val = MergedCellValues.Continue }, //lavt gitt verdi kommer den til å overskrive verdien i alle cellene nedover
                         new TableCellWidth {Width = "0", Type = TableWidthUnitValues.Auto},
                         new TableCellBorders(new RightBorder
@@ -116,7 +117,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
                                                   Space = 0U
                                               }));
 
-                    var tcp2 = new TableCellProperties(
+                    var lastCellProperties = new TableCellProperties(
                         new VerticalMerge {Val = MergedCellValues.Continue},
                         new TableCellMargin(new BottomMargin{Width = "25",Type = TableWidthUnitValues.Dxa}),
                         new TableCellWidth {Width = "0", Type = TableWidthUnitValues.Auto},
@@ -135,19 +136,19 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
                     {
                         var labelCell = tr.AddNewCell(_rowLabel);
                         labelCell.RemoveAllChildren<TableCellProperties>();
-                        labelCell.Append(tcp0);
+                        labelCell.Append(labelCellProperties);
                     }
                     else if (rowIndex == _matrixDefinition.MatrixHeader.Count - 1) //data side
                     {
                         var lastCell = tr.AddNewCell(String.Empty);
                         lastCell.RemoveAllChildren<TableCellProperties>();
-                        lastCell.Append(tcp2);
+                        lastCell.Append(lastCellProperties);
                     }
                     else
                     {
                         var middleCell = tr.AddNewCell(String.Empty);
                         middleCell.RemoveAllChildren<TableCellProperties>();
-                        middleCell.Append(tcp1);
+                        middleCell.Append(middleCellProperties);
                     }
                 }
 
@@ -275,8 +276,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
             // Each measured pixel becomes 15 twips, which matches 1440 twips per inch at 96 pixels
             // per inch. The cast to uint drops the fraction before the multiplication, so 87.6 px
             // becomes 87 * 15 = 1305.
-            var maxWidthInInch = (UInt32Value)((uint)maxWidth * 15);
-            return maxWidthInInch;
+            return (uint)maxWidth * 15;
         }
 
         private static void AdjustColumnHeaderCellProperties(TableRow firstRow)
@@ -386,8 +386,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Matrix
 
         private static Shading CreateShading()
         {
-            var shading = new Shading { Val = ShadingPatternValues.Clear, Color = "auto", Fill = "D0CECE", ThemeFill = ThemeColorValues.Background1, ThemeFillShade = "E6" };
-            return shading;
+            return new Shading { Val = ShadingPatternValues.Clear, Color = "auto", Fill = "D0CECE", ThemeFill = ThemeColorValues.Background1, ThemeFillShade = "E6" };
         }
     }
 }

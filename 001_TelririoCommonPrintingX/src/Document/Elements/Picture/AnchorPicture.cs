@@ -45,15 +45,15 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
             return new DocumentFormat.OpenXml.Drawing.Wordprocessing.Anchor(
                     new DocumentFormat.OpenXml.OpenXmlElement[]
                     {
-                        new SimplePosition() { X = (Int64Value)1958196L, Y = (Int64Value)3036498L },
+                        new SimplePosition() { X = 1958196L, Y = 3036498L },
                         new HorizontalPosition()
                         {
-                            RelativeFrom = (EnumValue<HorizontalRelativePositionValues>)HorizontalRelativePositionValues.Margin,
+                            RelativeFrom = HorizontalRelativePositionValues.Margin,
                             HorizontalAlignment = new HorizontalAlignment { Text = (string)new EnumValue<HorizontalAlignmentValues>(horizontalAlignment) }
                         },
                         new VerticalPosition()
                         {
-                            RelativeFrom = (EnumValue<VerticalRelativePositionValues>)VerticalRelativePositionValues.Margin,
+                            RelativeFrom = VerticalRelativePositionValues.Margin,
                             VerticalAlignment = new VerticalAlignment { Text = (string)new EnumValue<VerticalAlignmentValues>(verticalAlignment) }
                         },
                         new Extent()
@@ -68,7 +68,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                             RightEdge = 0L,
                             BottomEdge = 0L
                         },
-                        new WrapSquare() { WrapText = (EnumValue<WrapTextValues>)WrapTextValues.BothSides },
+                        new WrapSquare() { WrapText = WrapTextValues.BothSides },
                         new DocProperties()
                         {
                             Id = idGenerator.GenerateId(),
@@ -106,7 +106,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                                                             // the same document part; otherwise the picture has
                                                             // nothing to show.
                                                             Embed = definition.ReferencedPicture.PictureId,
-                                                            CompressionState = (EnumValue<BlipCompressionValues>)(BlipCompressionValues.Print)
+                                                            CompressionState = BlipCompressionValues.Print
                                                         },
                                                         new D.Stretch(
                                                             new DocumentFormat.OpenXml.OpenXmlElement[]
@@ -128,7 +128,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                                                             {
                                                                 new D.AdjustValueList()
                                                             })
-                                                        { Preset = (EnumValue<ShapeTypeValues>)ShapeTypeValues.Rectangle }
+                                                        { Preset = ShapeTypeValues.Rectangle }
                                                     })
                                             })
                                     })

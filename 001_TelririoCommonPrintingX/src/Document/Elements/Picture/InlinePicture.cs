@@ -80,7 +80,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                                                         // the same document part; otherwise the picture has
                                                         // nothing to show.
                                                         Embed = definition.ReferencedPicture.PictureId,
-                                                        CompressionState = (EnumValue<BlipCompressionValues>)(BlipCompressionValues.Print)
+                                                        CompressionState = BlipCompressionValues.Print
                                                     },
                                                     new D.Stretch(
                                                         new DocumentFormat.OpenXml.OpenXmlElement[]
@@ -102,7 +102,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Picture
                                                         {
                                                             new D.AdjustValueList()
                                                         })
-                                                    { Preset = (EnumValue<ShapeTypeValues>)ShapeTypeValues.Rectangle }
+                                                    { Preset = ShapeTypeValues.Rectangle }
                                                 })
                                         })
                                 })

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table;
 
 namespace Telririo.Common.PrintingX.Document.Elements.SimpleTable
@@ -22,7 +23,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.SimpleTable
         private void SetupAppearance()
         {
             var style = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
-            style.Val = "Telririo-Legend";
+            style.Val = TelririoPrintingStyle.LEGEND_STYLE_NAME;
         }
 
         private void BuildRows()

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 
 namespace Telririo.Common.PrintingX.Document.Elements.Table
@@ -35,7 +36,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
         private void SetupAppearance()
         {
             var style = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
-            style.Val = _tableDefinition?.TableStyle ?? "Telririo-Table";
+            style.Val = _tableDefinition?.TableStyle ?? TelririoPrintingStyle.TABLE_STYLE_NAME;
 
             DocumentElement.CreateNodeHierarchy<TableProperties, TableLook>(this);
 
@@ -110,8 +111,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             if (containsFixWidthCell)
             {
                 var tableProperties = GetFirstChild<TableProperties>();
-                var tableLayout1 = new TableLayout() {Type = TableLayoutValues.Fixed};
-                tableProperties.TableLayout = tableLayout1;
+                tableProperties.TableLayout = new TableLayout() {Type = TableLayoutValues.Fixed};
                 ReplaceChild(gridEntries, GetFirstChild<TableGrid>());
             }
 
@@ -136,12 +136,12 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
                 {
                     var textDirection = new TextDirection {Val = TextDirectionValues.BottomToTopLeftToRight};
                     var tableCellVerticalAlignment = new TableCellVerticalAlignment {Val = TableVerticalAlignmentValues.Center};
-                    var tableCellProperties = new TableCellMargin {BottomMargin = new BottomMargin {Width = this.VERTICAL_HEADER_BOTTOM_MARGIN.ToString(), Type = TableWidthUnitValues.Dxa}};
+                    var tableCellMargin = new TableCellMargin {BottomMargin = new BottomMargin {Width = this.VERTICAL_HEADER_BOTTOM_MARGIN.ToString(), Type = TableWidthUnitValues.Dxa}};
 
                     var cellProperties = new TableCellProperties(
                         textDirection,
                         tableCellVerticalAlignment,
-                        tableCellProperties);
+                        tableCellMargin);
 
                     if (cell.TableCellProperties == null)
                     {
@@ -155,7 +155,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
                         var cellProp = cell.TableCellProperties;
                         cellProp.TextDirection = textDirection.CloneNode(true) as TextDirection;
                         cellProp.TableCellVerticalAlignment = tableCellVerticalAlignment.CloneNode(true) as TableCellVerticalAlignment;
-                        cellProp.TableCellMargin = tableCellProperties.CloneNode(true) as TableCellMargin;
+                        cellProp.TableCellMargin = tableCellMargin.CloneNode(true) as TableCellMargin;
                     }
                 }
                 else

@@ -32,8 +32,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
 
         protected Row CreateRow()
         {
-            var row = new Row();
-            return row;
+            return new Row();
         }
 
         /// <summary>
@@ -129,12 +128,12 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             Width.Type = TableWidthUnitValues.Dxa;
         }
 
-        private static void SetMarginValue(TableWidthDxaNilType rightMargin, byte value)
+        private static void SetMarginValue(TableWidthDxaNilType margin, byte value)
         {
             // Margins are in twentieths of a point; a byte limits them to 0..255, e.g. 113 is
             // about 0.2 cm.
-            rightMargin.Width = value;
-            rightMargin.Type = TableWidthValues.Dxa;
+            margin.Width = value;
+            margin.Type = TableWidthValues.Dxa;
         }
 
         protected void AdjustCellProperties(TableRow row)

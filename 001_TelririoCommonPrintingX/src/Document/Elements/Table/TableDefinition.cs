@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Telririo.Common.ExceptionHandling;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 
 namespace Telririo.Common.PrintingX.Document.Elements.Table
@@ -10,7 +11,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
     /// </summary>
     public class TableDefinition
     {
-        public string TableStyle { get; set; } = "Telririo-Table";
+        public string TableStyle { get; set; } = TelririoPrintingStyle.TABLE_STYLE_NAME;
         public TableAutoAdapt AutoAdapt { get; set; }
         public TableColumns Columns { get; }
         public IList<IList<object>> TableData { get; }

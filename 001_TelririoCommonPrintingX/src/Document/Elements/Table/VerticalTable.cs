@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 
 namespace Telririo.Common.PrintingX.Document.Elements.Table
@@ -52,9 +53,8 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
                     // Grid columns come only from the first definition column, since
                     // useColumnHeader is set after the first pass; later columns never add to the
                     // grid.
-                    if (!useColumnHeader && rowData[column] is IFixWidthCell)
+                    if (!useColumnHeader && rowData[column] is IFixWidthCell cell)
                     {
-                        IFixWidthCell cell = rowData[column] as IFixWidthCell;
                         var gridCol = new GridColumn();
                         // 566.93 twips per centimetre (1440 per inch / 2.54), so a width of 2.5 cm
                         // gives 1417.
@@ -88,8 +88,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
             if (hasFixWidthCells)
             {
                 var tblPr = GetFirstChild<TableProperties>();
-                var tblLayout = new TableLayout {Type = TableLayoutValues.Fixed};
-                tblPr.TableLayout = tblLayout;
+                tblPr.TableLayout = new TableLayout {Type = TableLayoutValues.Fixed};
                 ReplaceChild(tableGrid, GetFirstChild<TableGrid>());
             }
             
@@ -119,7 +118,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.Table
         private void SetupAppearance()
         {
             var style = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
-            style.Val = "Telririo-VerticalTable";
+            style.Val = TelririoPrintingStyle.VERTICAL_TABLE_STYLE_NAME;
             DocumentElement.CreateNodeHierarchy<TableProperties, TableLook>(this);
             var width = DocumentElement.CreateNodeHierarchy<TableProperties, TableWidth>(this);
             // 5000 means 100% when the type is Pct (fiftieths of a percent); with Auto the value

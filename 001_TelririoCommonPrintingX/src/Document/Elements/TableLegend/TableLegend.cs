@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Telririo.Common.PrintingX.Document.CellWriter;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table;
 
 namespace Telririo.Common.PrintingX.Document.Elements.TableLegend
@@ -22,7 +23,7 @@ namespace Telririo.Common.PrintingX.Document.Elements.TableLegend
         private void SetupAppearance()
         {
             var style = DocumentElement.CreateNodeHierarchy<TableProperties, TableStyle>(this);
-            style.Val = "TABLE_LEGEND_STYLE_NAME";
+            style.Val = TelririoPrintingStyle.TABLE_LEGEND_STYLE_NAME;
         }
 
         private void BuildRows()
