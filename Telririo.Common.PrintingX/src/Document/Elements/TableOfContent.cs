@@ -11,47 +11,47 @@ namespace Telririo.Common.PrintingX.Document.Elements
     {
         public void AddTo(Body body)
         {
-            SdtBlock block = new SdtBlock();
+            SdtBlock block1 = new SdtBlock();
 
-            SdtProperties sdtProperties = new SdtProperties();
+            SdtProperties sdtProperties1 = new SdtProperties();
             // Fixed content control id, so every call produces a block with the same id.
-            SdtId sdtId = new SdtId() { Val = -2007665654 };
+            SdtId sdtId1 = new SdtId() { Val = -2007665654 };
 
-            SdtContentDocPartObject sdtContentDocPartObject = new SdtContentDocPartObject();
+            SdtContentDocPartObject sdtContentDocPartObject1 = new SdtContentDocPartObject();
             // Marks the control as a table of contents part, so Word treats the block as one
             // updatable table of contents.
-            DocPartGallery docPartGallery = new DocPartGallery() { Val = "Table of Contents" };
-            DocPartUnique docPartUnique = new DocPartUnique();
+            DocPartGallery docPartGallery1 = new DocPartGallery() { Val = "Table of Contents" };
+            DocPartUnique docPartUnique1 = new DocPartUnique();
 
-            sdtContentDocPartObject.AppendChild(docPartGallery);
-            sdtContentDocPartObject.AppendChild(docPartUnique);
+            sdtContentDocPartObject1.AppendChild(docPartGallery1);
+            sdtContentDocPartObject1.AppendChild(docPartUnique1);
 
-            sdtProperties.AppendChild(sdtId);
-            sdtProperties.AppendChild(sdtContentDocPartObject);
+            sdtProperties1.AppendChild(sdtId1);
+            sdtProperties1.AppendChild(sdtContentDocPartObject1);
 
-            SdtEndCharProperties sdtEndCharProperties = new SdtEndCharProperties();
+            SdtEndCharProperties sdtEndCharProperties1 = new SdtEndCharProperties();
 
-            RunProperties runProperties = new RunProperties();
-            RunFonts runFonts = new RunFonts() { AsciiTheme = ThemeFontValues.MinorHighAnsi, HighAnsiTheme = ThemeFontValues.MinorHighAnsi, EastAsiaTheme = ThemeFontValues.MinorHighAnsi, ComplexScriptTheme = ThemeFontValues.MinorBidi };
-            Bold bold = new Bold();
-            BoldComplexScript boldComplexScript = new BoldComplexScript();
+            RunProperties runProperties1 = new RunProperties();
+            RunFonts runFonts1 = new RunFonts() { AsciiTheme = ThemeFontValues.MinorHighAnsi, HighAnsiTheme = ThemeFontValues.MinorHighAnsi, EastAsiaTheme = ThemeFontValues.MinorHighAnsi, ComplexScriptTheme = ThemeFontValues.MinorBidi };
+            Bold bold1 = new Bold();
+            BoldComplexScript boldComplexScript1 = new BoldComplexScript();
             // Font size values are in half-points, so 22 means 11 pt.
-            Color color = new Color() { Val = "auto" };
-            FontSize fontSize = new FontSize() { Val = "22" };
-            FontSizeComplexScript fontSizeComplexScript = new FontSizeComplexScript() { Val = "22" };
-            Languages languages = new Languages() { EastAsia = "en-US" };
+            Color color1 = new Color() { Val = "auto" };
+            FontSize fontSize1 = new FontSize() { Val = "22" };
+            FontSizeComplexScript fontSizeComplexScript1 = new FontSizeComplexScript() { Val = "22" };
+            Languages languages1 = new Languages() { EastAsia = "en-US" };
 
-            runProperties.AppendChild(runFonts);
-            runProperties.AppendChild(bold);
-            runProperties.AppendChild(boldComplexScript);
-            runProperties.AppendChild(color);
-            runProperties.AppendChild(fontSize);
-            runProperties.AppendChild(fontSizeComplexScript);
-            runProperties.AppendChild(languages);
+            runProperties1.AppendChild(runFonts1);
+            runProperties1.AppendChild(bold1);
+            runProperties1.AppendChild(boldComplexScript1);
+            runProperties1.AppendChild(color1);
+            runProperties1.AppendChild(fontSize1);
+            runProperties1.AppendChild(fontSizeComplexScript1);
+            runProperties1.AppendChild(languages1);
 
-            sdtEndCharProperties.AppendChild(runProperties);
+            sdtEndCharProperties1.AppendChild(runProperties1);
 
-            SdtContentBlock sdtContentBlock = new SdtContentBlock();
+            SdtContentBlock sdtContentBlock1 = new SdtContentBlock();
 
             Paragraph headingParagraph = new Paragraph() { RsidParagraphAddition = "009E324A", RsidRunAdditionDefault = "009E324A" };
 
@@ -74,57 +74,57 @@ namespace Telririo.Common.PrintingX.Document.Elements
             // Field switches: outline levels 1 to 3, entries as hyperlinks, page numbers hidden in
             // web view, and paragraphs' outline levels used as well. The field result is only
             // computed when the document is updated in Word.
-            SimpleField simpleField = new SimpleField() { Instruction = " TOC \\o \"1-3\" \\h \\z \\u " };
+            SimpleField simpleField1 = new SimpleField() { Instruction = " TOC \\o \"1-3\" \\h \\z \\u " };
 
-            Run placeholderRun = new Run();
+            Run run1 = new Run();
 
-            RunProperties placeholderRunProperties = new RunProperties();
-            Bold placeholderBold = new Bold();
-            BoldComplexScript placeholderBoldComplexScript = new BoldComplexScript();
-            NoProof noProof = new NoProof();
+            RunProperties runProperties2 = new RunProperties();
+            Bold bold2 = new Bold();
+            BoldComplexScript boldComplexScript2 = new BoldComplexScript();
+            NoProof noProof1 = new NoProof();
 
-            placeholderRunProperties.AppendChild(placeholderBold);
-            placeholderRunProperties.AppendChild(placeholderBoldComplexScript);
-            placeholderRunProperties.AppendChild(noProof);
+            runProperties2.AppendChild(bold2);
+            runProperties2.AppendChild(boldComplexScript2);
+            runProperties2.AppendChild(noProof1);
             // Placeholder result shown until the field is updated.
-            Text placeholderText = new Text("No entries found.");
+            Text text1 = new Text("No entries found.");
 
-            placeholderRun.AppendChild(placeholderRunProperties);
-            placeholderRun.AppendChild(placeholderText);
+            run1.AppendChild(runProperties2);
+            run1.AppendChild(text1);
 
-            simpleField.AppendChild(placeholderRun);
+            simpleField1.AppendChild(run1);
 
-            toc.AppendChild(simpleField);
+            toc.AppendChild(simpleField1);
 
-            sdtContentBlock.AppendChild(headingParagraph);
-            sdtContentBlock.AppendChild(toc);
+            sdtContentBlock1.AppendChild(headingParagraph);
+            sdtContentBlock1.AppendChild(toc);
 
-            block.AppendChild(sdtProperties);
-            block.AppendChild(sdtEndCharProperties);
-            block.AppendChild(sdtContentBlock);
+            block1.AppendChild(sdtProperties1);
+            block1.AppendChild(sdtEndCharProperties1);
+            block1.AppendChild(sdtContentBlock1);
 
             Paragraph sectionBreakParagraph = new Paragraph() { RsidParagraphAddition = "0045297F", RsidRunAdditionDefault = "009E324A" };
 
-            SectionProperties sectionProperties = new SectionProperties() { RsidR = "0045297F" };
+            SectionProperties sectionProperties1 = new SectionProperties() { RsidR = "0045297F" };
             // Sizes are in twentieths of a point: 11906 by 16838 is A4 portrait.
-            DocumentFormat.OpenXml.Wordprocessing.PageSize pageSize = new DocumentFormat.OpenXml.Wordprocessing.PageSize() { Width = PageSize.A4.Width, Height = PageSize.A4.Height };
+            DocumentFormat.OpenXml.Wordprocessing.PageSize pageSize1 = new DocumentFormat.OpenXml.Wordprocessing.PageSize() { Width = PageSize.A4.Width, Height = PageSize.A4.Height };
             // 1417 twips is about 2.5 cm and 1134 is 2 cm; the bottom margin is narrower than the
             // others.
-            PageMargin pageMargin = new PageMargin() { Top = 1417, Right = 1417U, Bottom = 1134, Left = 1417U, Header = 708U, Footer = 708U, Gutter = 0U };
-            Columns columns = new Columns() { Space = "708" };
-            DocGrid docGrid = new DocGrid() { LinePitch = 360 };
+            PageMargin pageMargin1 = new PageMargin() { Top = 1417, Right = 1417U, Bottom = 1134, Left = 1417U, Header = 708U, Footer = 708U, Gutter = 0U };
+            Columns columns1 = new Columns() { Space = "708" };
+            DocGrid docGrid1 = new DocGrid() { LinePitch = 360 };
 
-            sectionProperties.AppendChild(pageSize);
-            sectionProperties.AppendChild(pageMargin);
-            sectionProperties.AppendChild(columns);
-            sectionProperties.AppendChild(docGrid);
+            sectionProperties1.AppendChild(pageSize1);
+            sectionProperties1.AppendChild(pageMargin1);
+            sectionProperties1.AppendChild(columns1);
+            sectionProperties1.AppendChild(docGrid1);
 
             // The section properties sit in the empty paragraph after the content, so its section
             // break applies to everything before it. Both go before the body's own last section
             // properties, which must stay the body's last child.
-            sectionBreakParagraph.AppendChild(new ParagraphProperties(sectionProperties));
+            sectionBreakParagraph.AppendChild(new ParagraphProperties(sectionProperties1));
             var bodySectionProperties = body.GetFirstChild<SectionProperties>();
-            body.InsertBefore(block, bodySectionProperties);
+            body.InsertBefore(block1, bodySectionProperties);
             body.InsertBefore(sectionBreakParagraph, bodySectionProperties);
 
         }
