@@ -1,7 +1,5 @@
 #nullable disable
 
-using System.Diagnostics;
-
 namespace Telririo.Tools.sX.Comparer.CompareModel;
 
 /// <summary>
@@ -10,72 +8,36 @@ namespace Telririo.Tools.sX.Comparer.CompareModel;
 /// </summary>
 public record ParObjectHeader
 {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly ushort structLength;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte moduleNr;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte groupNr;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte instanceNr;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte versionCount;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly ushort vdFlags;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly ushort checksums;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly ushort toolInfo;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly uint lastChangeUTC;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string editor;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte source;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly byte status;
-
     public ParObjectHeader()
     {
         // Keeps Editor non-null for instances built with the parameterless constructor; an init
         // may still set null.
-        editor = string.Empty;
+        Editor = string.Empty;
     }
 
-    public ushort StructLength { get => structLength; init => structLength = value; }
+    public ushort StructLength { get; init; }
 
-    public byte ModuleNr { get => moduleNr; init => moduleNr = value; }
+    public byte ModuleNr { get; init; }
 
-    public byte GroupNr { get => groupNr; init => groupNr = value; }
+    public byte GroupNr { get; init; }
 
-    public byte InstanceNr { get => instanceNr; init => instanceNr = value; }
+    public byte InstanceNr { get; init; }
 
-    public byte VersionCount { get => versionCount; init => versionCount = value; }
+    public byte VersionCount { get; init; }
 
-    public ushort VDFlags { get => vdFlags; init => vdFlags = value; }
+    public ushort VDFlags { get; init; }
 
-    public ushort Checksums { get => checksums; init => checksums = value; }
+    public ushort Checksums { get; init; }
 
-    public ushort ToolInfo { get => toolInfo; init => toolInfo = value; }
+    public ushort ToolInfo { get; init; }
 
-    public uint LastChangeUTC { get => lastChangeUTC; init => lastChangeUTC = value; }
+    public uint LastChangeUTC { get; init; }
 
-    public string Editor { get => editor; init => editor = value; }
+    public string Editor { get; init; }
 
-    public byte Source { get => source; init => source = value; }
+    public byte Source { get; init; }
 
-    public byte Status { get => status; init => status = value; }
+    public byte Status { get; init; }
 
     /// <summary>
     /// Compares every header field except Editor; keep this list in step with GetHashCode or equal

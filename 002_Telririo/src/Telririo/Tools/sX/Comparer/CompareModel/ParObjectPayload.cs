@@ -1,7 +1,5 @@
 #nullable disable
 
-using System.Diagnostics;
-
 namespace Telririo.Tools.sX.Comparer.CompareModel;
 
 /// <summary>
@@ -9,11 +7,6 @@ namespace Telririo.Tools.sX.Comparer.CompareModel;
 /// </summary>
 public record ParObjectPayload(string Data)
 {
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string data = Data;
-
-    public string Data { get => data; init => data = value; }
-
     public virtual bool Equals(ParObjectPayload other)
     {
         if (other is null)
