@@ -13,7 +13,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.Tools
     /// </summary>
     public class CertificatePasswordDialogueFocuser : ICertificatePasswordDialogueFocuser
     {
-        private const string WINDOW_TITLE = "Credential Dialog Xaml Host";
+        private const string WINDOW_CLASS_NAME = "Credential Dialog Xaml Host";
 
         public void FireAndForgetCertificatePasswordDialogueFocus(int retryCount = 5, int retryIntervalInMiliseconds = 1000)
         {
@@ -39,7 +39,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.Tools
 
         private static bool TryFocus()
         {
-            var windowHandle = DesktopWindowObtainer.ObtainWindow(WINDOW_TITLE);
+            var windowHandle = DesktopWindowObtainer.ObtainWindow(WINDOW_CLASS_NAME);
             if (windowHandle != IntPtr.Zero)
             {
                 new ProcessFocuser().Focus(windowHandle);
@@ -59,8 +59,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.Tools
 
             internal static IntPtr ObtainWindow(string className)
             {
-                // The title is passed as the window class name with a null window name, so the
-                // match is made on class only.
+                // The window name is null, so the match is made on class only.
                 var handle = FindWindow(className, null);
                 return new IntPtr(handle);
             }

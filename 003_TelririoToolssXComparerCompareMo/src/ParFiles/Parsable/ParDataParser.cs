@@ -119,8 +119,7 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.ParFiles.Parsable
 
             // Trimming every line lets prefixes and the opening pattern match despite indentation
             // or trailing whitespace.
-            var lines = Regex.Split(content, "\r\n|\r|\n").Select(l => l.Trim()).ToArray();
-            return lines;
+            return Regex.Split(content, "\r\n|\r|\n").Select(l => l.Trim()).ToArray();
         }
     }
 }

@@ -54,8 +54,6 @@ namespace Telririo.Tools.sX.Comparer.CompareModel.Converter.ParFiles.Parsable
                 bytes[i] = ReadByte();
             }
 
-            bytes = bytes.ToArray();
-
             return Encoding.GetString(bytes);
         }
 
