@@ -22,28 +22,28 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Cache
         {
             // ToDictionary throws ArgumentException if two members of either enum differ only by
             // case.
-            var xUnitComparisonTypes = Enum.GetValues(typeof(Org.XmlUnit.Diff.ComparisonType)).Cast<Org.XmlUnit.Diff.ComparisonType>().ToDictionary(compareType => compareType.ToString().ToLower(), compareType => compareType);
+            var xmlUnitComparisonTypes = Enum.GetValues(typeof(Org.XmlUnit.Diff.ComparisonType)).Cast<Org.XmlUnit.Diff.ComparisonType>().ToDictionary(compareType => compareType.ToString().ToLower(), compareType => compareType);
             var comparisonTypes = Enum.GetValues(typeof(ComparisonType)).Cast<ComparisonType>().ToDictionary(compareType => compareType.ToString().ToLower(), compareType => compareType);
 
             foreach (var comparisonType in comparisonTypes)
             {
-                if (xUnitComparisonTypes.TryGetValue(comparisonType.Key, out var orgUnitType))
+                if (xmlUnitComparisonTypes.TryGetValue(comparisonType.Key, out var xmlUnitType))
                 {
                     // Unmatched XMLUnit types are not added, and GetComparisonType throws
                     // ArgumentException for them.
-                    _comparisonTypeCache.Add(orgUnitType, comparisonType.Value);
+                    _comparisonTypeCache.Add(xmlUnitType, comparisonType.Value);
                 }
             }
         }
 
-        public ComparisonType GetComparisonType(Org.XmlUnit.Diff.ComparisonType xunitComparisonType)
+        public ComparisonType GetComparisonType(Org.XmlUnit.Diff.ComparisonType xmlUnitComparisonType)
         {
-            if (_comparisonTypeCache.TryGetValue(xunitComparisonType, out var newType))
+            if (_comparisonTypeCache.TryGetValue(xmlUnitComparisonType, out var newType))
             {
                 return newType;
             }
 
-            throw new ArgumentException($"Not found corresponding comparison type for type: {xunitComparisonType}");
+            throw new ArgumentException($"Not found corresponding comparison type for type: {xmlUnitComparisonType}");
         }
     }
 }

@@ -46,12 +46,12 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Comparers
 
                 // The first registered comparer that accepts the pair wins, so registration order
                 // matters; otherwise the default comparer is used.
-                var cr = Comparers.FirstOrDefault(comp => comp.CanCompare(sourceFile, targetFile));
+                var comparer = Comparers.FirstOrDefault(comp => comp.CanCompare(sourceFile, targetFile));
 
-                if (cr != null)
+                if (comparer != null)
                 {
                     result.CompareResultsByFile[fileName] =
-                        new List<ICompareResult>(cr.Compare(sourceFile, targetFile));
+                        new List<ICompareResult>(comparer.Compare(sourceFile, targetFile));
                 }
                 else
                 {

@@ -55,7 +55,7 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Comparers
         {
             // Elements with a "No" child pair by that child's text and then by name;
             // SwitchingTimeList pairs by its SgRef/RefNo text; the first matching rule applies.
-            var elementSelector = ElementSelectors.ConditionalBuilder()
+            return ElementSelectors.ConditionalBuilder()
                 .When(HasNestedNodeWithName("No")).ThenUse(ElementSelectors.And(
                     ElementSelectors.ByXPath("./No", ElementSelectors.ByNameAndText),
                     ElementSelectors.ByName))
@@ -64,8 +64,6 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Comparers
                 .WhenElementIsNamed("SwitchingPointList").ThenUse(ByNameAndTextRecSelector.CanBeCompared)
                 .ElseUse(ElementSelectors.ByName)
                 .Build();
-
-            return elementSelector;
         }
 
         /// <summary>

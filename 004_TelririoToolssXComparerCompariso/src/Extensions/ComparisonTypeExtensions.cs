@@ -8,9 +8,9 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Extensions
         /// <summary>
         /// Maps an XMLUnit comparison type to the result API type through a shared cache.
         /// </summary>
-        public static ComparisonType ToComparisonType(this Org.XmlUnit.Diff.ComparisonType xunitComparisonType)
+        public static ComparisonType ToComparisonType(this Org.XmlUnit.Diff.ComparisonType xmlUnitComparisonType)
         {
-            return ComparisonTypeCache.Instance.GetComparisonType(xunitComparisonType);
+            return ComparisonTypeCache.Instance.GetComparisonType(xmlUnitComparisonType);
         }
     }
 }

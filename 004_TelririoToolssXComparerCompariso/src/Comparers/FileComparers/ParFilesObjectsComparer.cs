@@ -104,40 +104,40 @@ namespace Telririo.Tools.sX.Comparer.Comparison.Comparers.FileComparers
 
             // Both found means the instance changed on both sides. Only one found means it exists
             // only on that side.
-            var s = sourceUnique.FirstOrDefault(instance => _parObjectsEqualityComparer.Equals(instance, diff));
-            var t = targetUnique.FirstOrDefault(instance => _parObjectsEqualityComparer.Equals(instance, diff));
+            var sourceInstance = sourceUnique.FirstOrDefault(instance => _parObjectsEqualityComparer.Equals(instance, diff));
+            var targetInstance = targetUnique.FirstOrDefault(instance => _parObjectsEqualityComparer.Equals(instance, diff));
 
-            if (s != null && t != null)
+            if (sourceInstance != null && targetInstance != null)
             {
                 log.AppendLine($"    Difference in object '{diff.ObjectName}' with instance number '{diff.InstanceNumber}'");
 
                 log.AppendLine($"     Source:");
                 // Splitting on each newline character turns "\r\n" into an empty piece, which
                 // RemoveEmptyEntries drops. This gives every JSON line the same indent.
-                foreach (var json in s.ToJson().Split(Environment.NewLine.ToCharArray(),
+                foreach (var json in sourceInstance.ToJson().Split(Environment.NewLine.ToCharArray(),
                     StringSplitOptions.RemoveEmptyEntries))
                     log.AppendLine($"      {json}");
 
                 log.AppendLine($"     Target:");
-                foreach (var json in t.ToJson().Split(Environment.NewLine.ToCharArray(),
+                foreach (var json in targetInstance.ToJson().Split(Environment.NewLine.ToCharArray(),
                     StringSplitOptions.RemoveEmptyEntries))
                     log.AppendLine($"      {json}");
             }
-            else if (s != null)
+            else if (sourceInstance != null)
             {
                 log.AppendLine($"    Object '{diff.ObjectName}' with instance number '{diff.InstanceNumber}' only in source");
 
                 log.AppendLine($"     Source:");
-                foreach (var json in s.ToJson().Split(Environment.NewLine.ToCharArray(),
+                foreach (var json in sourceInstance.ToJson().Split(Environment.NewLine.ToCharArray(),
                     StringSplitOptions.RemoveEmptyEntries))
                     log.AppendLine($"      {json}");
             }
-            else if (t != null)
+            else if (targetInstance != null)
             {
                 log.AppendLine($"    Object '{diff.ObjectName}' with instance number '{diff.InstanceNumber}' only in target");
 
                 log.AppendLine($"     Target:");
-                foreach (var json in t.ToJson().Split(Environment.NewLine.ToCharArray(),
+                foreach (var json in targetInstance.ToJson().Split(Environment.NewLine.ToCharArray(),
                     StringSplitOptions.RemoveEmptyEntries))
                     log.AppendLine($"      {json}");
             }
