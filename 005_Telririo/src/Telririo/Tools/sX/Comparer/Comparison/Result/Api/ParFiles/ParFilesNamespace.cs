@@ -1,3 +1,0 @@
-namespace Telririo.Tools.sX.Comparer.Comparison.Result.Api.ParFiles
-{
-}
