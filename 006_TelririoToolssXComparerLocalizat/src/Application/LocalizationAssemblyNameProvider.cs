@@ -9,8 +9,7 @@ namespace Telririo.Tools.sX.Comparer.Localization.Application
         {
             // The satellite assemblies are named after the assembly that contains the Resources
             // type, so this name drives the probe for installed cultures.
-            var assembly = typeof(Resources.Resources).Assembly;
-            return assembly.GetName().Name;
+            return typeof(Resources.Resources).Assembly.GetName().Name;
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Telririo.Tools.sX.Comparer.Localization.Common
 
         private Dictionary<string, string> LoadLocalization()
         {
-            var result = _fileSystem.File.ReadAllText(_localizationPathProvider.GetConfigurationLocalizationPath());
-            var deserializedObject = JsonSerializer.Deserialize<Dictionary<string, string>>(result);
+            var json = _fileSystem.File.ReadAllText(_localizationPathProvider.GetConfigurationLocalizationPath());
+            var deserializedObject = JsonSerializer.Deserialize<Dictionary<string, string>>(json);
             // A JSON literal null deserializes to null, so an empty table is used instead.
             // Malformed JSON or a missing file throws to the caller.
             return deserializedObject ?? new Dictionary<string, string>();

@@ -7,7 +7,6 @@ using Telririo.Tools.sX.Comparer.Extensions;
 using Telririo.Tools.sX.Comparer.Localization.Api.Application;
 using Telririo.Tools.sX.Comparer.Localization.Api.Cultures;
 using Telririo.Tools.sX.Comparer.Localization.Api.Common;
-using ICultureProvider = Telririo.Tools.sX.Comparer.Localization.Api.Cultures.ICultureProvider;
 
 namespace Telririo.Tools.sX.Comparer.Localization.Application.Cultures
 {
@@ -54,9 +53,7 @@ namespace Telririo.Tools.sX.Comparer.Localization.Application.Cultures
                 return cultures;
             }
 
-            // The cast selects the ICultureProvider view of the default provider, which is the
-            // interface that exposes CultureInfo here.
-            var defaultCulture = ((ICultureProvider) _defaultCultureProvider).CultureInfo;
+            var defaultCulture = _defaultCultureProvider.CultureInfo;
             _logService.Info($"Any culture was not found => default culture will be used => {defaultCulture.ToLanguageName()}");
             return new List<CultureInfo>() {defaultCulture};
         }
