@@ -28,23 +28,23 @@ namespace Telririo.Tools.sX.Comparer.Printing.Converters
         /// </summary>
         private static PrintCategory Convert(ICategory reportCategory)
         {
-            PrintCategory row = new PrintCategory(reportCategory.Name);
+            PrintCategory printCategory = new PrintCategory(reportCategory.Name);
             foreach (var item in reportCategory.Items)
             {
                 switch (item)
                 {
                     case ReportModel.Metadata.Category category:
-                        row.Items.Add(Convert(category));
+                        printCategory.Items.Add(Convert(category));
                         break;
                     case ReportModel.Metadata.Property property:
-                        row.Items.Add(Convert(property));
+                        printCategory.Items.Add(Convert(property));
                         break;
                     default:
                         throw new ArgumentException("Invalid metadata type '" + item.GetType().FullName + "'");
                 }
             }
 
-            return row;
+            return printCategory;
         }
 
         private static PrintProperty Convert(ReportModel.Metadata.Property reportProperty)

@@ -57,7 +57,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Handler
             var printingDocument = new ProcessingDocument(wordprocessingDoc, true);
 
             printingDocument.SetPageSize(PageSize.A4);
-            printingDocument.SetPageMargins(PageMargin, 720u, PageMargin, 720u);
+            printingDocument.SetPageMargins(PageMargin, PageMargin, PageMargin, PageMargin);
             printingDocument.CreatePageNumbers(Resources.Print_page, DocumentFormat.OpenXml.Wordprocessing.JustificationValues.Center);
 
             _logger.InfoFormat("Created new blank document at: '{0}'", targetFilePath);

@@ -5,8 +5,8 @@ using Telririo.Common.PrintingX.Document.Elements.Table;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 using Telririo.Tools.sX.Comparer.Localization.Resources;
 using Telririo.Tools.sX.Comparer.Printing.Model.Report;
-using DocumentFormatROProperties = DocumentFormat.OpenXml.Wordprocessing.RunProperties;
-using DocumentFormatROBold = DocumentFormat.OpenXml.Wordprocessing.Bold;
+using Bold = DocumentFormat.OpenXml.Wordprocessing.Bold;
+using RunProperties = DocumentFormat.OpenXml.Wordprocessing.RunProperties;
 
 namespace Telririo.Tools.sX.Comparer.Printing.Printers
 {
@@ -34,7 +34,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                         // The change count is appended as a separate bold run in the same
                         // paragraph, e.g. "Signals" followed by bold " (3)".
                         printingDocument.AppendTextToCurrentParagraph(categoryPrintableElement.GetNumberOfChangesString()).RunProperties =
-                            new DocumentFormatROProperties(new DocumentFormatROBold());
+                            new RunProperties(new Bold());
                         break;
                     case TablePrintableElement tablePrintableElement:
                         InsertTable(printingDocument, tablePrintableElement);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Telririo.Common.PrintingX.Document;
+using Telririo.Common.PrintingX.Document.DocumentStyle;
 using Telririo.Common.PrintingX.Document.Elements.Table;
 using Telririo.Common.PrintingX.Document.Elements.Table.Column;
 using Telririo.Tools.sX.Comparer.Localization.Resources;
@@ -8,13 +9,8 @@ using Telririo.Tools.sX.Comparer.Printing.Model;
 using Telririo.Tools.sX.Comparer.Printing.Model.Report;
 using Telririo.Tools.sX.Comparer.Printing.Model.Report.Metadata;
 using DocumentFormat.OpenXml.Wordprocessing;
-using DocumentFormatROJustification = DocumentFormat.OpenXml.Wordprocessing.Justification;
-using DocumentFormatROFontSize = DocumentFormat.OpenXml.Wordprocessing.FontSize;
-using DocumentFormatROFontSizeValue = DocumentFormat.OpenXml.StringValue;
-using DocumentFormatROParagraphProperties = DocumentFormat.OpenXml.Wordprocessing.ParagraphProperties;
+using DocumentFormat.OpenXml;
 using PrintingParagraph = Telririo.Common.PrintingX.Document.Elements.Paragraph;
-using DocumentFormatRORunProperties = DocumentFormat.OpenXml.Wordprocessing.RunProperties;
-using DocumentFormatROBold = DocumentFormat.OpenXml.Wordprocessing.Bold;
 
 namespace Telririo.Tools.sX.Comparer.Printing.Printers
 {
@@ -28,7 +24,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
         /// Table style name that must exist in the embedded template for the header table to render
         /// borderless.
         /// </summary>
-        private const string TelririoBorderlessTable = "Telririo-Legend";
+        private const string TelririoBorderlessTable = TelririoPrintingStyle.LEGEND_STYLE_NAME;
 
         public void Print(IPrintingDocument printingDocument, PrintModel printModel)
         {
@@ -44,10 +40,10 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
             // The cast assumes InsertParagraph returns the library's Paragraph type; otherwise the
             // property assignment below throws on null.
             var paragraph = printingDocument.InsertParagraph() as PrintingParagraph;
-            paragraph.ParagraphProperties = new DocumentFormatROParagraphProperties { Justification = new DocumentFormat.OpenXml.Wordprocessing.Justification { Val = JustificationValues.Center } };
+            paragraph.ParagraphProperties = new ParagraphProperties { Justification = new Justification { Val = JustificationValues.Center } };
             var printedTextRun = printingDocument.AppendTextToCurrentParagraph(Resources.Print_Report_of_sX_compare_result);
             // Word font sizes are in half-points, so "56" gives 28 pt.
-            printedTextRun.RunProperties = new DocumentFormatRORunProperties(new DocumentFormatROFontSize { Val = new DocumentFormatROFontSizeValue("56") });
+            printedTextRun.RunProperties = new RunProperties(new FontSize { Val = new StringValue("56") });
             printingDocument.InsertText(string.Empty);
         }
 
@@ -177,7 +173,7 @@ namespace Telririo.Tools.sX.Comparer.Printing.Printers
                     case CategoryPrintableElement categoryPrintableElement:
                         printingDocument.InsertIndentedText(categoryPrintableElement.NestedLevel, categoryPrintableElement.ToStringWithState());
                         printingDocument.AppendTextToCurrentParagraph(categoryPrintableElement.GetNumberOfChangesString()).RunProperties =
-                            new DocumentFormatRORunProperties(new DocumentFormatROBold());
+                            new RunProperties(new Bold());
                         break;
                     default:
                         throw new NotImplementedException($"Printing of changes overview is not implemented for {printableElement.GetType()}");
