@@ -49,7 +49,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Configuration
         /// </summary>
         private IEnumerable<IDifferencesGroup> Convert(List<DifferencesGroup> groups, bool categoryHideDetails)
         {
-            return groups.Select(group => Convert(@group, categoryHideDetails));
+            return groups.Select(group => Convert(group, categoryHideDetails));
         }
 
         private IDifferencesGroup Convert(DifferencesGroup group, bool categoryHideDetails)
@@ -59,7 +59,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Configuration
             var description = categoryHideDetails ? string.Empty : _localizationProvider.GetLocalization(group.DescriptionLocalizationKey);
             return new Model.DifferencesGroup(
                 description,
-                Convert(@group.GroupRules).ToList(),
+                Convert(group.GroupRules).ToList(),
                 group.DescriptionXPathSelectors ?? new List<string>());
         }
 
