@@ -37,12 +37,12 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
       var commonPartOfXPaths = GetCommonPartOfXPaths(nodeXPath, selectorXPath);
       // Climbs from the node to the deepest ancestor shared with the selector path; an empty
       // result when that climb runs out of parents.
-      var objectNode = GetObjectXElementFromParentTree(node, nodeXPath, commonPartOfXPaths);
+      var objectNode = GetObjectXmlNodeFromParentTree(node, nodeXPath, commonPartOfXPaths);
       if (objectNode == null)
         return string.Empty;
 
       // Throws when any selector step matches zero or several nodes.
-      objectNode = GetXElementBySelector(objectNode, selectorXPath, commonPartOfXPaths);
+      objectNode = GetXmlNodeBySelector(objectNode, selectorXPath, commonPartOfXPaths);
       return objectNode.InnerText;
     }
 
@@ -70,7 +70,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
       return $"/{string.Join("/", xmlNodes.Select(c => string.IsNullOrEmpty(prefix) ? c.Name : c.Name.Replace(prefix, string.Empty)).Reverse())}";
     }
 
-    private static XmlNode GetXElementBySelector(XmlNode objectNode, string selectorXPath, string commonPartOfXPaths)
+    private static XmlNode GetXmlNodeBySelector(XmlNode objectNode, string selectorXPath, string commonPartOfXPaths)
     {
       var selector = selectorXPath.Substring(commonPartOfXPaths.Length);
       if (selector.StartsWith("/"))
@@ -98,7 +98,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
       return objectNode;
     }
 
-    private static XmlNode GetObjectXElementFromParentTree(XmlNode node, string xpath, string commonPartOfXPaths)
+    private static XmlNode GetObjectXmlNodeFromParentTree(XmlNode node, string xpath, string commonPartOfXPaths)
     {
       XmlNode objectNode = node;
       var nodeXPathDiff = xpath.Substring(commonPartOfXPaths.Length);

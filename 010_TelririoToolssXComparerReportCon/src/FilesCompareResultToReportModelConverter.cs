@@ -103,10 +103,9 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
     /// </summary>
     private static IEnumerable<(string key, List<T> compareResults)> GetCompareResultsOfType<T>(IFilesCompareResult compareResult) where T : ICompareResult
     {
-      var nonEmptyCompareResults = compareResult.CompareResultsByFile
+      return compareResult.CompareResultsByFile
           .Select(kvp => (key: kvp.Key, compareResults: kvp.Value.OfType<T>().ToList()))
           .Where(val => val.compareResults.Any());
-      return nonEmptyCompareResults;
     }
 
     private static IEnumerable<Files.ParCategoryTreeNode> ConvertNonParsableParFiles(IEnumerable<(string fileName, List<IPropertyDifference> compareResults)> parPropertyDifferences)

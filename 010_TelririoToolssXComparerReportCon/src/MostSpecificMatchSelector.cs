@@ -96,8 +96,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
       var specificOrder = rules.OrderByDescending(c => c.Filter.Count(s => s == '/'))
         .ThenByDescending(rule => rule.Filter.Length);
 
-      var mostSpecificRule = specificOrder.First();
-      return mostSpecificRule;
+      return specificOrder.First();
     }
   }
 }

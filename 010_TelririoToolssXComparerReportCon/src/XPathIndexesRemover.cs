@@ -11,9 +11,9 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
             // The lazy match stops at the first ']', so "/a[1]/b[@x='2']" becomes "/a/b". Matches
             // are removed from last to first so earlier indexes stay valid.
             const string pattern = @"\[.*?\]";
-            var rgx = Regex.Matches(differenceDetailXPath, pattern);
+            var matches = Regex.Matches(differenceDetailXPath, pattern);
 
-            foreach (var match in rgx.Cast<Capture>().OrderByDescending(c => c.Index))
+            foreach (var match in matches.Cast<Capture>().OrderByDescending(c => c.Index))
             {
                 returnString = returnString.Remove(match.Index, match.Length);
             }

@@ -136,7 +136,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
             return result;
         }
 
-        private void LogDebugCompareResults(Dictionary<ICategory, List<CategoryDifference>> category)
+        private void LogDebugCompareResults(Dictionary<ICategory, List<CategoryDifference>> differencesByCategory)
         {
             // Checked up front so that no work is done per category when debug logging is off.
             if (!_logService.IsDebugEnabled())
@@ -144,7 +144,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
                 return;
             }
             
-            foreach (var categoryDifferences in category)
+            foreach (var categoryDifferences in differencesByCategory)
             {
                 _logService.Debug(() => BuildDebugLogMessage(categoryDifferences.Key, categoryDifferences.Value));
             }
@@ -178,9 +178,7 @@ namespace Telririo.Tools.sX.Comparer.Report.Converter
                 }
             }
 
-            var result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
         
         private static bool ComparisonIsOfAnEmptyElementAndElementWithTextValue(IXmlDifference xmlDifference, IXmlDifferenceDetail detail)
