@@ -10,8 +10,7 @@ namespace Telririo.Tools.Sx.Comparer.Utils.Logging
 		{
 			// Only a concrete LogService exposes the flag; any other implementation counts as
 			// debug disabled.
-			var log = logService as LogService;
-			return log != null && log.IsDebugEnabled;
+			return logService is LogService log && log.IsDebugEnabled;
 		}
 
 		public static void Debug(this ILogService logService, Func<String> messageBuilder)
@@ -20,8 +19,7 @@ namespace Telririo.Tools.Sx.Comparer.Utils.Logging
 			if (!logService.IsDebugEnabled())
 				return;
 
-			var message = messageBuilder();
-			logService.Debug(message);
+			logService.Debug(messageBuilder());
 		}
 
 		public static void DebugJson(this ILogService logService, Object obj)
