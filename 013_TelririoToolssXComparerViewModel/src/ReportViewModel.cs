@@ -151,7 +151,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
         }
 
         private IAsyncRelayCommand CreateExpandAllCommand() =>
-            new AsyncRelayCommand(async cts =>
+            new AsyncRelayCommand(async cancellationToken =>
                 {
                     _logService.Info("Expanding all items in report started");
                     // All three commands are locked before the await, so a second expand or
@@ -166,9 +166,9 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
 
                         // The loading dialog can cancel while it is being shown, so the token is
                         // checked before the tree walk starts.
-                        cts.ThrowIfCancellationRequested();
+                        cancellationToken.ThrowIfCancellationRequested();
 
-                        await Task.Run(() => { ChangeExpandStateForEntireModel(true, cts); }, cts);
+                        await Task.Run(() => { ChangeExpandStateForEntireModel(true, cancellationToken); }, cancellationToken);
 
                         _logService.Info("Expanding all items in report successfully finished ");
                     }
@@ -189,7 +189,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                 () => IsExpandEnabled);
 
         private IAsyncRelayCommand CreateExpandChangedCommand() =>
-            new AsyncRelayCommand(async cts =>
+            new AsyncRelayCommand(async cancellationToken =>
                 {
                     _logService.Info("Expanding changed items in report started");
                     SetCanExpandCollapseState(false);
@@ -200,12 +200,12 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                         await LoadingDialogViewModel.SetActionInProgressAsync(ExpandChangedCommand,
                             Resources.ReportView_ExpandAll_ActionDescription);
 
-                        cts.ThrowIfCancellationRequested();
+                        cancellationToken.ThrowIfCancellationRequested();
 
                         await Task.Run(() =>
                         {
-                            ExpandChangedForEntireModel(cts);
-                        }, cts);
+                            ExpandChangedForEntireModel(cancellationToken);
+                        }, cancellationToken);
 
                         _logService.Info("Expanding changed items in report successfully finished ");
                     }
@@ -226,7 +226,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                 () => IsExpandEnabled);
 
         private IAsyncRelayCommand CreateCollapseAllCommand() =>
-            new AsyncRelayCommand(async cts =>
+            new AsyncRelayCommand(async cancellationToken =>
                 {
                     _logService.Info("Collapsing all items in report started");
                     SetCanExpandCollapseState(false);
@@ -236,9 +236,9 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                         await LoadingDialogViewModel.SetActionInProgressAsync(CollapseAllCommand,
                             Resources.ReportView_CollapseAll_ActionDescription);
 
-                        cts.ThrowIfCancellationRequested();
+                        cancellationToken.ThrowIfCancellationRequested();
 
-                        await Task.Run(() => { ChangeExpandStateForEntireModel(false, cts); }, cts);
+                        await Task.Run(() => { ChangeExpandStateForEntireModel(false, cancellationToken); }, cancellationToken);
 
                         _logService.Info("Collapsing all items in report successfully finished ");
                     }
@@ -263,7 +263,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
         /// and never partway through one. Partially expanded trees can remain after a cancel. The
         /// metadata categories are not checked for cancellation.
         /// </summary>
-        private void ChangeExpandStateForEntireModel(bool desiredExpandState, CancellationToken cts)
+        private void ChangeExpandStateForEntireModel(bool desiredExpandState, CancellationToken cancellationToken)
         {
             foreach (var item in FilesDifferences)
             {
@@ -271,13 +271,13 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                 if (item is ICategoryTreeNode categoryTreeNode)
                     ChangeExpandedStateForCategory(categoryTreeNode, desiredExpandState);
 
-                cts.ThrowIfCancellationRequested();
+                cancellationToken.ThrowIfCancellationRequested();
             }
 
             foreach (var category in HlcBaseCategories)
             {
                 ChangeExpandedStateForCategory(category, desiredExpandState);
-                cts.ThrowIfCancellationRequested();
+                cancellationToken.ThrowIfCancellationRequested();
             }
 
             foreach (var category in Metadata.Categories)
@@ -290,7 +290,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
         /// Expands only the branches whose state is not Unchanged, and at every depth. Unchanged
         /// categories are left as they are, and are not collapsed. Metadata is left as it is.
         /// </summary>
-        private void ExpandChangedForEntireModel(CancellationToken cts)
+        private void ExpandChangedForEntireModel(CancellationToken cancellationToken)
         {
             foreach (var item in FilesDifferences)
             {
@@ -300,7 +300,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                         ChangeExpandedStateForCategory(categoryTreeNode, state: true, onlyChanged: true);
                 }
 
-                cts.ThrowIfCancellationRequested();
+                cancellationToken.ThrowIfCancellationRequested();
             }
 
             foreach (var category in HlcBaseCategories)
@@ -308,7 +308,7 @@ namespace Telririo.Tools.sX.Comparer.ViewModel
                 if (category.State != CompareState.Unchanged)
                     ChangeExpandedStateForCategory(category, state: true, onlyChanged: true);
 
-                cts.ThrowIfCancellationRequested();
+                cancellationToken.ThrowIfCancellationRequested();
             }
         }
 
