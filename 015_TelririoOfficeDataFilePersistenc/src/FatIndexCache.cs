@@ -107,9 +107,7 @@ namespace Telririo.Office.Data.FilePersistence {
         /// </summary>
         public GerBasicReferenceList<GerIndexEntry> Load(string typename) {
             var fatIndexFile = GetFatIndexFile(typename);
-            var result = _ioProvider.LoadFile(fatIndexFile, typeof(GerBasicReferenceList<GerIndexEntry>)) as GerBasicReferenceList<GerIndexEntry>;
-
-            return result;
+            return _ioProvider.LoadFile(fatIndexFile, typeof(GerBasicReferenceList<GerIndexEntry>)) as GerBasicReferenceList<GerIndexEntry>;
         }
 
         /// <summary>

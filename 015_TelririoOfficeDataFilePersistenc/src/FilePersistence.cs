@@ -184,15 +184,15 @@ namespace Telririo.Office.Data.FilePersistence {
                         var refId = ConfigFiles.GetIdFromIndexFilename(indexFilename);
 
                         // ge lock information from lock provider
-                        var li = GetLockInfoFromCache(refId);
+                        var lockInfo = GetLockInfoFromCache(refId);
 
                         // build index entry
-                        var e = GerIndexEntry.createIndexEntry((CoreIndexData) LoadFileAndCheckSum(_ioProvider.IndexConsistencyChecker, refId, indexFilename,
-                            CORE_INDEX_TYPE), li);
+                        var indexEntry = GerIndexEntry.createIndexEntry((CoreIndexData) LoadFileAndCheckSum(_ioProvider.IndexConsistencyChecker, refId, indexFilename,
+                            CORE_INDEX_TYPE), lockInfo);
 
                         // add index entry to index
                         lock (retval) {
-                            retval.Add(e);
+                            retval.Add(indexEntry);
                         }
                     });
 
@@ -246,14 +246,14 @@ namespace Telririo.Office.Data.FilePersistence {
             if (persistenceEventTestingPath != null) {
                 var files = _ioProvider.DirectoryGetFiles(persistenceEventTestingPath, "*.elem");
 
-                foreach (var w in files) {
+                foreach (var eventFile in files) {
                     // Element type and ID are taken from the file name.
-                    var elementType = ConfigFiles.GetTypeFromElementFilename(w);
-                    var id = ConfigFiles.GetIdFromElementFilename(w);
+                    var elementType = ConfigFiles.GetTypeFromElementFilename(eventFile);
+                    var id = ConfigFiles.GetIdFromElementFilename(eventFile);
 
-                    var gerConfigElement = (GerConfigElement) _ioProvider.LoadFile(w, elementType);
+                    var gerConfigElement = (GerConfigElement) _ioProvider.LoadFile(eventFile, elementType);
 
-                    var singeTransactionEvent = new SingleTransactionEvent {
+                    var singleTransactionEvent = new SingleTransactionEvent {
                         ClientId = PERSISTENCE_EVENT_TESTING_CLIENT,
                         CommitTimeStamp = DateTime.Now,
                         UpdatedElements = new[] {
@@ -268,14 +268,14 @@ namespace Telririo.Office.Data.FilePersistence {
 
         
 
-                    var e = new PersistenceLayerEvent(PersistenceLayerEvent.EventType.UpdateExternally,
-                        new[] { singeTransactionEvent });
+                    var persistenceEvent = new PersistenceLayerEvent(PersistenceLayerEvent.EventType.UpdateExternally,
+                        new[] { singleTransactionEvent });
 
                     // The file is deleted before the event fires, so later scans do not report it
                     // again.
-                    _ioProvider.FileDelete(w);
+                    _ioProvider.FileDelete(eventFile);
                     
-                    FireEvent(e);
+                    FireEvent(persistenceEvent);
                 }
             }
         }

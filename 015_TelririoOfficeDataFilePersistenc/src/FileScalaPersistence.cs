@@ -89,9 +89,9 @@ namespace Telririo.Office.Data.FilePersistence {
         }
 
         public VersionStamps GetMaxVersionStamps(string knotenId, IUserLoginInfo userLoginInfo) {
-            var li = GetLockInfo(knotenId, typeof(Knoten));
+            var lockInfo = GetLockInfo(knotenId, typeof(Knoten));
             // Only the user holding the lock on the Knoten may read the maxima.
-            if (!li.LockUser.Equals(userLoginInfo.UserName)) throw new Exception("Knoten is not locked by user " + userLoginInfo.UserName);
+            if (!lockInfo.LockUser.Equals(userLoginInfo.UserName)) throw new Exception("Knoten is not locked by user " + userLoginInfo.UserName);
 
             var versionStamps = new VersionStamps();
 
