@@ -11,7 +11,7 @@ namespace Telririo.Shared.Common.Signature
     {
         private const String SIGNATURE_FILE_ENDING = ".sig";
         private const String KEYSTORE_PASS = "<keystore-password>";
-        private const string RSA_ALGORITHM = "SHA1";
+        private const string HASH_ALGORITHM = "SHA1";
 
         private readonly String _signatureKeyFilePath;
 
@@ -53,7 +53,7 @@ namespace Telririo.Shared.Common.Signature
                 // create signature
                 var signatureFormatter =
                     new RSAPKCS1SignatureFormatter(_rsaPrivateKey);
-                signatureFormatter.SetHashAlgorithm(RSA_ALGORITHM);
+                signatureFormatter.SetHashAlgorithm(HASH_ALGORITHM);
                 var signature = ByteArrayToHexString(signatureFormatter.CreateSignature(hash));
 
                 signatureObject.Signature = signature;
@@ -95,20 +95,18 @@ namespace Telririo.Shared.Common.Signature
 
         public JsonSignature VerifySignature(Stream sourceStream, Stream signatureStream)
         {
-            JsonSignature signatureObject = null;
-
             var hash = ComputeHash(sourceStream);
 
             // Read signature
             var serializer = new DataContractJsonSerializer(typeof(JsonSignature));
-            signatureObject = serializer.ReadObject(signatureStream) as JsonSignature;
+            var signatureObject = serializer.ReadObject(signatureStream) as JsonSignature;
             if (signatureObject != null)
             {
-                var signature = HexStringToByteArray((string)signatureObject.Signature);
+                var signature = HexStringToByteArray(signatureObject.Signature);
 
                 // verify signature
                 var rsaDeformatter = new RSAPKCS1SignatureDeformatter(_rsaPublicKey);
-                rsaDeformatter.SetHashAlgorithm(RSA_ALGORITHM);
+                rsaDeformatter.SetHashAlgorithm(HASH_ALGORITHM);
                 if (rsaDeformatter.VerifySignature(hash, signature))
                 {
                     signatureObject.Verified = true;
@@ -126,12 +124,10 @@ namespace Telririo.Shared.Common.Signature
 
         private Byte[] ComputeHash(FileInfo sourceFile)
         {
-            Byte[] hash;
             using (Stream source = File.OpenRead(sourceFile.FullName))
             {
-                hash = ComputeHash(source);
+                return ComputeHash(source);
             }
-            return hash;
         }
 
         private Byte[] ComputeHash(Stream sourceStream)
