@@ -198,10 +198,10 @@ namespace Telririo.Shared.Files.Types.SopFiles
         /// </summary>
         private static bool ReadSopCfgIsLinksverkehr(IEnumerable<string> sopCfgLines)
         {
-            var dateTime = ExtractSopCfgDataByName(sopCfgLines, "Linksverkehr:");
+            var linksverkehr = ExtractSopCfgDataByName(sopCfgLines, "Linksverkehr:");
 
             bool parsedIsLinksverkehr = false;
-            bool.TryParse(dateTime, out parsedIsLinksverkehr);
+            bool.TryParse(linksverkehr, out parsedIsLinksverkehr);
 
             return parsedIsLinksverkehr;
         }
@@ -212,11 +212,11 @@ namespace Telririo.Shared.Files.Types.SopFiles
         /// </summary>
         private static string ExtractSopCfgDataByName(IEnumerable<string> sopCfgLines, string key)
         { 
-            string dateTime = sopCfgLines.FirstOrDefault(line => line.Trim().StartsWith(key));
+            string keyLine = sopCfgLines.FirstOrDefault(line => line.Trim().StartsWith(key));
 
-            if (dateTime != null)
+            if (keyLine != null)
             {
-                return dateTime.Replace(key, string.Empty).Trim();
+                return keyLine.Replace(key, string.Empty).Trim();
             }
             return string.Empty;
         }

@@ -20,7 +20,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
     /// </summary>
     public abstract class SxMetaFile : TelririoBaseFile
     {
-        private const int UKNOWN_MODEL_VERSION = -1;
+        private const int UNKNOWN_MODEL_VERSION = -1;
         private readonly int _ignoreSignature;
 
         public HlcInformation HlcInformation { get; private set; }
@@ -40,7 +40,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
                     return SystemParameterInfo.FNr;
                 }
 
-                return UKNOWN_MODEL_VERSION;
+                return UNKNOWN_MODEL_VERSION;
             }
         }
 
@@ -53,7 +53,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
                     return SystemParameterInfo.ZNr;
                 }
 
-                return UKNOWN_MODEL_VERSION;
+                return UNKNOWN_MODEL_VERSION;
             }
         }
 
@@ -69,7 +69,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
                     return HlcInformation.ModelVersion;
                 }
 
-                return UKNOWN_MODEL_VERSION;
+                return UNKNOWN_MODEL_VERSION;
             }
         }
 
@@ -111,7 +111,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
         /// </summary>
         public virtual Signature ReadVerifiedSxSignature()
         {
-            var containerSignature = GetyScalaContainerSignature();
+            var containerSignature = GetScalaContainerSignature();
             VerifySignature(containerSignature, SxFileContent.Container.FileName);
 
             var hlcSignature = GetHlcSignature();
@@ -166,7 +166,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
             var paramFile = SxFileContent.InstanceParameter;
             if (paramFile.IsAvailable)
             {
-                Signature signature = GetyScalaContainerSignature();
+                Signature signature = GetScalaContainerSignature();
                 VerifySignature(signature, SxFileContent.Container.FileName);
                 return paramFile;
             }
@@ -183,7 +183,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
             var globalParam = SxFileContent.GlobalParameter;
             if (globalParam.IsAvailable)
             {
-                Signature signature = GetyScalaContainerSignature();
+                Signature signature = GetScalaContainerSignature();
                 VerifySignature(signature, SxFileContent.Container.FileName);
                 return globalParam;
             }
@@ -282,7 +282,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
         {
             // HlcInformation is set only from an available hlc base, so this is the case where no
             // hlc base exists at all.
-            return ModelVersion == -1 && SxFileContent.HlcBase.IsAvailable == false;
+            return ModelVersion == UNKNOWN_MODEL_VERSION && SxFileContent.HlcBase.IsAvailable == false;
         }
 
         protected override void ReadFile()
@@ -383,9 +383,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
             var memoryStream = new MemoryStream(data);
             memoryStream.Position = 0;
 
-            HlcInformation info = Types.SxFiles.HlcInformation.Read(memoryStream);
-
-            return info;
+            return Types.SxFiles.HlcInformation.Read(memoryStream);
         }
 
         private void ReadSystemParameterInformation(byte[] data)
@@ -405,7 +403,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
             return Signature.Default;
         }
 
-        private Signature GetyScalaContainerSignature()
+        private Signature GetScalaContainerSignature()
         {
             if (SxFileContent.Container.IsAvailable)
             {

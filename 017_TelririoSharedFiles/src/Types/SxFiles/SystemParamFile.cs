@@ -38,9 +38,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
                 throw new ArgumentException("no data provided", "data");
             }
 
-            var instance = new SystemParamFile(data);
-
-            return instance;
+            return new SystemParamFile(data);
         }
 
         /// <summary>
@@ -62,9 +60,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
         public SystemParams ReadSystemXml()
         {
             XDocument xmlDocument = XDocument.Load(new MemoryStream(_sysParamData));
-            SystemParams systemParams = ReadParams(xmlDocument);
-
-            return systemParams;
+            return ReadParams(xmlDocument);
         }
 
         /// <summary>
@@ -138,8 +134,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
 
         private XElement ReadHostname(XElement root)
         {
-            XElement hostname = GetChildFirst(HOST_NAME, root);
-            return hostname;
+            return GetChildFirst(HOST_NAME, root);
         }
 
         /// <summary>
@@ -196,7 +191,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
         /// </summary>
         private void WriteParams(int nr, int? znr, XElement root)
         {
-            XElement centerCommunicationEl = GetChildFirst("CenterCommunication", root);
+            XElement centerCommunicationEl = GetChildFirst(CENTER_COMMUNICATION, root);
             if (centerCommunicationEl == null)
             {
                 return;

@@ -40,8 +40,7 @@ namespace Telririo.Shared.Files.Types.SxFiles
 
             try
             {
-                var parsedInt = (int)Convert.ChangeType(parsedNode, typeof(int));
-                return parsedInt;
+                return (int)Convert.ChangeType(parsedNode, typeof(int));
             }
             catch (Exception)
             {
