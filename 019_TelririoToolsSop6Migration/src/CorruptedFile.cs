@@ -45,14 +45,13 @@ namespace Telririo.Tools.Sop6Migration
             ZipEntry tableOfContent = zip.Entries.FirstOrDefault(e => e.FileName.Contains("TableOfContent.bin"));
             if (tableOfContent != null)
             {
-                TableOfContent toc = new TableOfContent();
                 using (MemoryStream ms = new MemoryStream())
                 {
                     tableOfContent.Extract(ms);
                     // Extract leaves the stream at its end, so it must be rewound before reading.
                     ms.Position = 0;
                     IBaseXmlSerializer serializer = SerializerFactory.GetXmlSerializer();
-                    toc = serializer.ReadStream<TableOfContent>(ms);
+                    TableOfContent toc = serializer.ReadStream<TableOfContent>(ms);
                     // The repair forces the export type to METACOMPONENT, whatever value the entry
                     // held.
                     toc.ExportFileTyp = ImExType.METACOMPONENT;

@@ -177,7 +177,7 @@ namespace Telririo.Tools.Sop6Migration
             // "C:\p\plan_converted.c10".
             if (inputFile.FullName.Equals(outputFile.FullName))
             {
-                output = Path.Combine(inputFile.DirectoryName, Path.GetFileNameWithoutExtension(inputFile.Name) + "_converted" + ".c10".ToLower());
+                output = Path.Combine(inputFile.DirectoryName, Path.GetFileNameWithoutExtension(inputFile.Name) + "_converted" + ".c10");
             }
 
             return output;
@@ -290,12 +290,12 @@ namespace Telririo.Tools.Sop6Migration
             // The persistence path is set after the profile is chosen, so it applies to the
             // configuration the profile created.
             Configuration.Instance().FilePersistenceDataPath = TempPath;
-            IScalaWorkspace scalaW = ScalaFactory.CreateWorkspace(Factory.CreateFilePersistenceLayer(TempPath));
+            IScalaWorkspace workspace = ScalaFactory.CreateWorkspace(Factory.CreateFilePersistenceLayer(TempPath));
             // set the user to "Admin"
-            ((IWorkspaceAdministration)scalaW).AdminUser = new AdminUserInfo("Admin");
-            ScalaWorkspace = scalaW;
+            ((IWorkspaceAdministration)workspace).AdminUser = new AdminUserInfo("Admin");
+            ScalaWorkspace = workspace;
 
-            Session.Workspace = scalaW;
+            Session.Workspace = workspace;
         }
 
         protected static void Teardown()

@@ -95,12 +95,12 @@ namespace Telririo.Tools.Sop6Migration
                 if (IsNoOrEmptyFileSelected(file))
                 {
                     CompositeFeedback.AddError(
-                        $"{Resources.SopConverterViewModel_CheckPrecondition_PleaseSelectAValidFile}");
+                        Resources.SopConverterViewModel_CheckPrecondition_PleaseSelectAValidFile);
                     _inputFilePathesForRun.RemoveAt(i--);
                 }
                 else
                 {
-                    var info = $"{file}";
+                    var info = file;
                     var targetVersion =GetScalaModelVersion();
                     // The validator receives the integer value of the ScalaModelVersion, not the
                     // OfficeVersion number.
@@ -300,7 +300,6 @@ namespace Telririo.Tools.Sop6Migration
             ToolDescription = Resources.Sop6MigrationViewModel_ToolDescriptionLabel_WillConvertFileOrFolder;
             InputFileExtension = FILTER_SOP6_SOP_SOA;
             InputFilesAllowMultiSelect = true;
-            EnableFolderInput = true;
             FileValidation = new SopFileValidation();
             ActionCommand = new DelegateCommand(RunMigration);
 
