@@ -10,7 +10,8 @@ namespace Telririo.Tools.Sx.Comparer.Utils.Logging
 		{
 			// Only a concrete LogService exposes the flag; any other implementation counts as
 			// debug disabled.
-			return logService is LogService log && log.IsDebugEnabled;
+			var log = logService as LogService;
+			return log != null && log.IsDebugEnabled;
 		}
 
 		public static void Debug(this ILogService logService, Func<String> messageBuilder)
